@@ -1,0 +1,18 @@
+using System;
+
+namespace I2.Loc.SimpleJSON
+{
+    public enum JSONBinaryTag
+    {
+        /// <summary>
+        /// Tags start at 1, so the default value 0 matches no tag.
+        /// </summary>
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This behaviour has no members.
+/// </summary>
+public class KeepAspect : MonoBehaviour {
+
+}

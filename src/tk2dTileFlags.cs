@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
+
+[Flags]
+public enum tk2dTileFlags
+{
+	None = 0,
+	FlipX = 1 << 24,
+	FlipY = 1 << 25,
+	Rot90 = 1 << 26,
+};
