@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using TMPro;
-using GameUtils;
+using static GameUtils;
 using I2.Loc;
 
 /// <summary>

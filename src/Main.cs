@@ -2,7 +2,6 @@ using I2.Loc;
 using UnityEngine;
 using System.Collections;
 using Newtonsoft.Json;
-using DortaLor;
 using System.Collections.Generic;
 
 /// <summary>

@@ -27,5 +27,7 @@ public enum Publisher
     iOSFull,
     AmazonAndroidFree,
     AmazonAndroidFull,
-    Steam
+    Steam,
+    PellaNo,
+    Rennetra
 }

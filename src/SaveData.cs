@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using I2.Loc;
-using DortaLor;
 using Newtonsoft.Json;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Match3Engine;
 
 /// <summary>
 /// Fades a tk2d sprite's alpha between 0 and 1 over FadeTime seconds, optionally calling back once

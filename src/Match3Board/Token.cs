@@ -1168,7 +1168,7 @@ namespace Match3Board {
 			_token.Anexasdoem = a;
 		}
 
-		public bool CombinaCom(Token[] boardTokens)
+		public bool CombinaCom(params Token[] boardTokens)
 		{
 
 			foreach (var teste in boardTokens)

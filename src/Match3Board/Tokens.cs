@@ -1,16 +1,7 @@
 using System;
-using Match3Engine;
 
 namespace Match3Board
 {
-    public enum TipoToken
-    {
-        Token = 0,
-        Bomb,
-        Box,
-        Rock
-    }
-
     [Serializable]
     public class TokenInfo
     {
