@@ -55,6 +55,9 @@ namespace DG.Tweening
 		Action<float> setPosition;
 		float elapsed;
 
+		// Sums of frame steps are not exact in float: a tween ends in the frame that reaches its duration within this.
+		const float TimeTolerance = 0.0001f;
+
 		internal bool complete;
 		internal bool killed;
 
@@ -74,13 +77,13 @@ namespace DG.Tweening
 		internal void Advance(float dt)
 		{
 			elapsed += dt;
-			if (elapsed < delay)
+			if (elapsed < delay - TimeTolerance)
 				return;
 			if (setPosition == null)
 				setPosition = startup(isRelative);
 
-			float time = elapsed - delay;
-			if (loops >= 0 && (duration <= 0f || time >= duration * loops))
+			float time = Math.Max(0f, elapsed - delay);
+			if (loops >= 0 && (duration <= 0f || time >= duration * loops - TimeTolerance))
 			{
 				bool endsAtStart = loopType == LoopType.Yoyo && loops % 2 == 0 && loops > 0;
 				setPosition(endsAtStart ? 0f : 1f);

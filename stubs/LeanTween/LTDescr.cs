@@ -40,6 +40,9 @@ public class LTDescr
 	Action<float> setPosition;
 	float elapsed;
 
+	// Sums of frame steps are not exact in float: a tween ends in the frame that reaches its time within this.
+	const float TimeTolerance = 0.0001f;
+
 	internal bool finished;
 	internal bool cancelled;
 
@@ -82,14 +85,14 @@ public class LTDescr
 	internal void Advance(float dt)
 	{
 		elapsed += dt;
-		if (elapsed < delay)
+		if (elapsed < delay - TimeTolerance)
 			return;
 		if (setPosition == null)
 			setPosition = startup(ease == LeanTweenType.punch);
 
 		int legs = loopCount == 0 ? 1 : loopCount;
-		float t = elapsed - delay;
-		if (legs > 0 && (time <= 0f || t >= time * legs))
+		float t = Math.Max(0f, elapsed - delay);
+		if (legs > 0 && (time <= 0f || t >= time * legs - TimeTolerance))
 		{
 			bool endsAtStart = pingPong && legs % 2 == 0;
 			setPosition(endsAtStart ? 0f : 1f);

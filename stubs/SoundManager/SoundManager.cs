@@ -68,7 +68,7 @@ public class SoundManager : MonoBehaviour
 	/// <summary>A clip is only its name here.</summary>
 	public static AudioClip Load(string clipName)
 	{
-		return MakeClip(clipName);
+		return new AudioClip(clipName);
 	}
 
 	public static void PlaySFX(AudioClip clip, bool looping = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue, Vector3 location = default(Vector3))
@@ -119,12 +119,5 @@ public class SoundManager : MonoBehaviour
 		if (delay > 0f)
 			line += " delay " + delay;
 		Engine.Log(line);
-	}
-
-	static AudioClip MakeClip(string clipName)
-	{
-		var clip = new AudioClip();
-		clip.name = clipName;
-		return clip;
 	}
 }

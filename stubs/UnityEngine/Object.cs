@@ -142,6 +142,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly && f.FieldType.IsValueType) continue;
+					if (f.IsNotSerialized && !f.FieldType.IsValueType) { f.SetValue(target, null); continue; }
 					object v = f.GetValue(target);
 					if (v == null) continue;
 					if (v is Delegate) { f.SetValue(target, null); continue; }
@@ -182,7 +183,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
 					object fv = f.GetValue(copy);
-					if (fv is Delegate) f.SetValue(copy, null);
+					if (fv is Delegate || (f.IsNotSerialized && !f.FieldType.IsValueType)) f.SetValue(copy, null);
 					else if (fv != null) f.SetValue(copy, CopyValue(fv, map, depth + 1));
 				}
 				return copy;

@@ -18,6 +18,8 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
     internal tk2dUIToggleButtonGroup group;
 
     // The item whose clicks are listened to (subscribed once, even when uiItem is set late).
+    // Not copied into a clone: the clone subscribes to its own item.
+    [System.NonSerialized]
     tk2dUIItem hookedItem;
 
     public bool IsOn

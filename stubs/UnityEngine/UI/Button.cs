@@ -7,6 +7,7 @@ namespace UnityEngine.UI
 {
     public class Button : MonoBehaviour
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }

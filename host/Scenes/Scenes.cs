@@ -1,0 +1,21 @@
+// The scene list of the build: one builder per scene name, and the Resources prefabs.
+using UnityEngine;
+
+namespace GameHost
+{
+	public static partial class Scenes
+	{
+		public static void RegisterAll()
+		{
+			Engine.RegisterScene("loading", BuildLoading);
+			Engine.RegisterScene("mainmenu", BuildMainMenu);
+			RegisterMoreScenes();
+			Engine.Suspend();
+			try { RegisterBootPrefabs(); RegisterMorePrefabs(); }
+			finally { Engine.Resume(); }
+		}
+
+		static partial void RegisterMoreScenes();
+		static partial void RegisterMorePrefabs();
+	}
+}
