@@ -163,5 +163,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+	public class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type t) { m_Type0 = t; }
+	}
 }
