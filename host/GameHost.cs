@@ -45,6 +45,18 @@ namespace GameHost
 		/// frames run until the main menu is up.</summary>
 		public static void Start(Options options)
 		{
+			Boot(options);
+			for (int i = 0; i < 60 * 20 && !Engine.QuitRequested; i++)
+			{
+				Engine.Step();
+				if (Engine.ActiveScene == "mainmenu" && Loading.instance != null && !Loading.instance.LoadingNow && !Loading.instance.gameObject.activeSelf) break;
+			}
+			Engine.Run(1f);
+		}
+
+		/// <summary>The player's own start: statics and engine reset, scenes registered, "loading" loaded.</summary>
+		public static void Boot(Options options)
+		{
 			Options = options;
 			GameStatics.Restore();
 			Engine.Reset();
@@ -52,12 +64,6 @@ namespace GameHost
 			Directory.CreateDirectory(options.DataDir);
 			Scenes.RegisterAll();
 			Engine.LoadSceneNow("loading", false);
-			for (int i = 0; i < 60 * 20 && !Engine.QuitRequested; i++)
-			{
-				Engine.Step();
-				if (Engine.ActiveScene == "mainmenu" && Loading.instance != null && !Loading.instance.LoadingNow && !Loading.instance.gameObject.activeSelf) break;
-			}
-			Engine.Run(1f);
 		}
 
 		public static int Main(string[] args)
@@ -94,6 +100,7 @@ namespace GameHost
 					case "click": Click(arg); Settle(); break;
 					case "type": TypeText(arg); Settle(); break;
 					case "key": Key(arg); Settle(); break;
+					case "slide": Slide(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); Settle(); break;
 					case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 					case "show": Show(); break;
 					case "quit": Application.Quit(); break;
@@ -150,6 +157,15 @@ namespace GameHost
 			if (item == null && button == null && col == null) Engine.Log("[host] " + path + " is not clickable");
 		}
 
+		/// <summary>Moves a slider (tk2d scrollbar) to a value from 0 to 1.</summary>
+		static void Slide(string path, float value)
+		{
+			GameObject go = Find(path);
+			tk2dUIScrollbar bar = go == null ? null : go.GetComponent<tk2dUIScrollbar>();
+			if (bar == null) { Engine.Log("[host] no active slider named " + path); return; }
+			bar.Value = value;
+		}
+
 		static void TypeText(string text)
 		{
 			TMPro.TMP_InputField field = TMPro.TMP_InputField.Focused;
@@ -173,7 +189,7 @@ namespace GameHost
 			Engine.Log("scene: " + Engine.ActiveScene);
 			Engine.Log("dialogs: " + string.Join(", ", GameUtils.ModalDialogs.Where(d => d != null && d.activeInHierarchy).Select(d => d.name)));
 			foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>())
-				if (t.enabled && !string.IsNullOrEmpty(t.text)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
+				if (t.enabled && !string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
 			foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
 				if (!string.IsNullOrEmpty(t.text)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text);
 			List<string> buttons = new List<string>();

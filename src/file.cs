@@ -231,12 +231,11 @@ public class MainConfig : MonoBehaviour
 
         Debug.Log("Persistet Data Path = " + SaveFolder);
         var Save = Path.Combine(SaveFolder, "save.sav");
-        // save.sav, UTF-8 JSON, takes priority. save.dat, BSON, is read only when save.sav is
-        // absent.
-        if (File.Exists(Save))
+        // save.sav, UTF-8 JSON, takes priority, then the copy SaveGame keeps in PlayerPrefs when
+        // save.sav can't be written. save.dat, BSON, is read only when neither is there.
+        if (File.Exists(Save) || PlayerPrefs.HasKey("SaveGame"))
         {
             var jsonData = string.Empty;
-            // Always true here, because the outer branch already checked that save.sav exists.
             if (File.Exists(Save))
             {
                 var bytes = File.ReadAllBytes(Save);
@@ -244,7 +243,7 @@ public class MainConfig : MonoBehaviour
             }
             else
             {
-                jsonData = PlayerPrefs.GetString("GardenSave", string.Empty);
+                jsonData = PlayerPrefs.GetString("SaveGame", string.Empty);
             }
 
             // An empty save.sav is treated as no save at all.
@@ -347,9 +346,8 @@ public class MainConfig : MonoBehaviour
             }
             catch
             {
-                // If writing the file fails, the JSON goes to PlayerPrefs under "SaveGame". Load
-                // only ever reads PlayerPrefs key "GardenSave", and only on a branch where
-                // save.sav exists, so this copy is not read back by Load.
+                // If writing the file fails, the JSON goes to PlayerPrefs under "SaveGame", which
+                // Load reads back when there is no save.sav.
                 PlayerPrefs.SetString("SaveGame", jsonData);
             }
 			stopWatch1.Stop();

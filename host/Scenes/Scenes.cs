@@ -9,13 +9,18 @@ namespace GameHost
 		{
 			Engine.RegisterScene("loading", BuildLoading);
 			Engine.RegisterScene("mainmenu", BuildMainMenu);
-			RegisterMoreScenes();
+			RegisterVillageScenes();
+			RegisterLevelScenes();
+			RegisterExtraScenes();
 			Engine.Suspend();
-			try { RegisterBootPrefabs(); RegisterMorePrefabs(); }
+			try
+			{
+				RegisterBootPrefabs();
+				RegisterVillagePrefabs();
+				RegisterLevelPrefabs();
+				RegisterExtraPrefabs();
+			}
 			finally { Engine.Resume(); }
 		}
-
-		static partial void RegisterMoreScenes();
-		static partial void RegisterMorePrefabs();
 	}
 }
