@@ -118,9 +118,12 @@ namespace GameHost
 
 		public static void Settle() { for (int i = 0; i < SettleFrames && !Engine.QuitRequested; i++) Engine.Step(); }
 
-		/// <summary>The active object of that name or path "parent/child"; inside the top dialog first, else the newest.</summary>
+		/// <summary>The active object of that name or path "parent/child"; inside the top dialog first, else the newest;
+		/// "NAME#N" is the Nth active match in creation order.</summary>
 		public static GameObject Find(string path)
 		{
+			int nth = 0, hash = path.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
 			string[] parts = path.Split('/');
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
@@ -131,7 +134,8 @@ namespace GameHost
 				for (; i >= 0 && t != null; i--, t = t.parent) if (t.name != parts[i]) break;
 				if (i < 0) found.Add(go);
 			}
-			if (found.Count == 0) return null;
+			if (found.Count == 0 || found.Count < nth) return null;
+			if (nth > 0) return found[nth - 1];
 			GameObject top = GameUtils.ModalDialogs.LastOrDefault(d => d != null && d.activeInHierarchy);
 			GameObject inTop = top == null ? null : found.LastOrDefault(g => g.transform.IsChildOf(top.transform));
 			return inTop ?? found.Last();
@@ -189,7 +193,7 @@ namespace GameHost
 			Engine.Log("scene: " + Engine.ActiveScene);
 			Engine.Log("dialogs: " + string.Join(", ", GameUtils.ModalDialogs.Where(d => d != null && d.activeInHierarchy).Select(d => d.name)));
 			foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>())
-				if (t.enabled && !string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
+				if (t.enabled && t.color.a > 0 && !string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
 			foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
 				if (!string.IsNullOrEmpty(t.text)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text);
 			List<string> buttons = new List<string>();

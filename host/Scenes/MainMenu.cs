@@ -34,10 +34,10 @@ namespace GameHost
 			GameObject green = Dialog(root.transform, "formGreenLight", "greenlight");
 			menu.formGreenLight = green;
 			green.Add<formGreenLight>();
-			Button(green.transform, "Forgotten", green, "Forgotten", "voteforgotten");
-			Button(green.transform, "Secrets", green, "Secrets", "votesecrets");
+			Button(green.transform, "Forgotten", green, "Forgotten", "votenow");
+			Button(green.transform, "Secrets", green, "Secrets", "votenow");
 			Button(green.transform, "NoThanks", green, "NoThanks", "nothanks");
-			Button(green.transform, "Later", green, "Later", "later");
+			Button(green.transform, "Later", green, "Later", "remindlater");
 
 			BuildRemoveAdsPanel(root.transform);
 		}
@@ -53,7 +53,7 @@ namespace GameHost
 
 		static GameObject BuildCreatePlayer(Transform parent)
 		{
-			GameObject d = Dialog(parent, "formCreatePlayer", "createplayer");
+			GameObject d = Dialog(parent, "formCreatePlayer", "newplayer");
 			interfaceCreatePlayer form = d.Add<interfaceCreatePlayer>();
 			form.btOk = Button(d.transform, "OK", null, null, "ok");
 			form.btCancel = HoverButton(d.transform, "Cancel", null, null, "cancel");
@@ -98,7 +98,8 @@ namespace GameHost
 			Button(d.transform, "VisitUs", menu, "VisitUs", "visitus");
 			Button(d.transform, "Facebook", menu, "Facebook", "facebook");
 			Button(d.transform, "Twitter", menu, "Twitter", "twitter");
-			Button(d.transform, pellaNo ? "SecretsOfMagic" : "MoreGames", menu, pellaNo ? "SecretsOfMagic" : "MoreGames", "moregames");
+			Button(d.transform, "MoreGames", menu, "MoreGames", "moregames");
+			if (pellaNo) Label(Button(d.transform, "SecretsOfMagic", menu, "SecretsOfMagic").transform, "caption", "Secrets of Magic");
 			LevelLink(d.transform, "CrossPromotion", "crosspromotion", "moregames");
 			Button(d.transform, "Rate", menu, "RateNow", "rate");
 			Button(d.transform, "Close", menu, "CloseExtras", "close");
