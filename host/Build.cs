@@ -117,6 +117,26 @@ namespace GameHost
 			return t;
 		}
 
+		/// <summary>A uGUI object (with a RectTransform).</summary>
+		public static GameObject UiNode(string name, Transform parent, bool active = true)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			if (parent != null) go.transform.SetParent(parent, false);
+			if (!active) go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>A uGUI button; its onClick calls `method` on `target`'s scripts, as the inspector wires it.</summary>
+		public static UnityEngine.UI.Button UiButton(Transform parent, string name, GameObject target, string method, string caption = null, bool active = true)
+		{
+			GameObject go = UiNode(name, parent, active);
+			go.Add<BoxCollider>();
+			UnityEngine.UI.Button button = go.Add<UnityEngine.UI.Button>();
+			button.onClick.AddPersistentListener(target, method);
+			if (caption != null) Term(go.transform, "caption", caption);
+			return button;
+		}
+
 		public static Camera Camera(Transform parent, string name, bool main)
 		{
 			GameObject go = Node(name, parent);

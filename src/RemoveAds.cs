@@ -113,6 +113,7 @@ public class RemoveAds : MonoBehaviour {
                 }
                 else
                 {
+                    StopPleaseWait();
                     Main.main.BlackMessage.Show(I2.Loc.LocalizationManager.GetTermTranslation("nopurchase"));
                     Invoke("StopPleaseWait", 3f);
                 }
@@ -142,7 +143,7 @@ public class RemoveAds : MonoBehaviour {
 
     public void StopPleaseWait()
     {
-        Main.main.BlackMessage.labelBlack.maxVisibleCharacters = -1;
+        Main.main.BlackMessage.labelBlack.maxVisibleCharacters = 99999;
         Main.main.BlackMessage.Hide();
         StopCoroutine("UpdatePleaseWaitLabel");
     }

@@ -135,7 +135,6 @@ public class UsePowerUp : MonoBehaviour
     {
         Main.main.player.Powers.KunaiPower = 0;
         SoundManager.PlaySFX(SoundManager.Load("sfx-powerup-bow-and_arrow"));
-        Main.main.player.Powers.ShurikenPower = 0;
         GetComponent<Renderer>().enabled = false;
         PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("Power_Kunai_Left",
             Board.board.TokenEmFoco.transform.position,

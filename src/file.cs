@@ -728,10 +728,10 @@ public class PlayerGoals
     public string Goal = string.Empty; 
 
     /// <summary>
-    /// Private, so neither the JsonUtility save nor the Newtonsoft BSON load carries this field. On
-    /// a loaded goal it keeps its default enum value.
+    /// Private but [SerializeField], so the JsonUtility save carries it; the Newtonsoft BSON load
+    /// does not, and there a loaded goal keeps its default enum value.
     /// </summary>
-    private GeishaSamuraiDialog GeishaSamurai;
+    [SerializeField] private GeishaSamuraiDialog GeishaSamurai;
 
     public int LevelRequired;
 

@@ -39,8 +39,7 @@ public class formLevelCompleted : MonoBehaviour {
 
         Analytics.CustomEvent(eventID, segments);
 
-        // Starting the coroutine by name passes an argument that DoTheMagic does not take.
-        StartCoroutine("DoTheMagic",0.5f);
+        StartCoroutine("DoTheMagic");
 
         //Achievements
         Main.main.SaveData.Statistics.LevelsCompleted++;

@@ -104,7 +104,7 @@ public class PlayerTests
 			using (GameRun next = run.Restart())
 			{
 				Assert.Contains("Corrupted Save File", next.Log);
-				Assert.Contains("dialogs: formCreatePlayer", next.Do("show"));
+				Assert.Empty(Save.playerList);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ namespace GameHost
 			config.ExternalTranslation = false;
 			config.GameLanguage = GameLanguage.AutoDetect;
 			root.Add<tk2dUIManager>();
-			root.Add<RateControl>();
+			root.Add<RateControl>().LevelsToIgnore.AddRange(new[] { "loading", "intro", "scene1" });
 
 			tk2dSprite cursor = Sprite(root.transform, "GameCursor", "cursor");
 			main.GameCursor = cursor.gameObject.Add<GameCursor>();
@@ -34,12 +34,9 @@ namespace GameHost
 			main.BlackMessage.labelBlack.gameObject.SetActive(false);
 			main.BlackMessage.BlackSprite = Sprite(black.transform, "BlackSprite", "black", false);
 
-			GameObject canvas = new GameObject("MainCanvas", typeof(RectTransform));
-			canvas.transform.SetParent(root.transform, false);
+			GameObject canvas = UiNode("MainCanvas", root.transform);
 			main.MainCanvas = canvas.Add<Canvas>();
-			GameObject version = new GameObject("BuildVersion", typeof(RectTransform));
-			version.transform.SetParent(canvas.transform, false);
-			config.BuildVersion = version.Add<TextMeshProUGUI>();
+			config.BuildVersion = UiNode("BuildVersion", canvas.transform).Add<TextMeshProUGUI>();
 
 			Camera(null, "Camera", true);
 			GameObject splash = Node("LoadingScreen");
@@ -121,17 +118,13 @@ namespace GameHost
 
 		static GameObject BuildRate()
 		{
-			GameObject root = new GameObject("formRate", typeof(RectTransform));
+			GameObject root = UiNode("formRate", null);
 			formRate form = root.Add<formRate>();
-			foreach (string name in new[] { "RateNow", "RemindLater", "NoThanks" })
-			{
-				GameObject b = new GameObject(name, typeof(RectTransform));
-				b.transform.SetParent(root.transform, false);
-				b.Add<BoxCollider>();
-				UnityEngine.UI.Button button = b.Add<UnityEngine.UI.Button>();
-				button.onClick.AddPersistentListener(root, name);
-				if (name == "RateNow") form.btRateNow = button;
-			}
+			Term(root.transform, "title", "rate");
+			Term(root.transform, "text", "ratetext");
+			form.btRateNow = UiButton(root.transform, "RateNow", root, "RateNow", "ratenow");
+			UiButton(root.transform, "RemindLater", root, "RemindLater", "remindlater");
+			UiButton(root.transform, "NoThanks", root, "NoThanks", "nothanks");
 			return root;
 		}
 	}

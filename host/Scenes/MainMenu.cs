@@ -58,9 +58,7 @@ namespace GameHost
 			form.btOk = Button(d.transform, "OK", null, null, "ok");
 			form.btCancel = HoverButton(d.transform, "Cancel", null, null, "cancel");
 			form.btCancel.gameObject.Add<CloseDialogIfClicked>().Dialog = d;
-			GameObject field = new GameObject("edName", typeof(RectTransform));
-			field.transform.SetParent(d.transform, false);
-			form.edName = field.Add<TMP_InputField>();
+			form.edName = UiNode("edName", d.transform).Add<TMP_InputField>();
 			return d;
 		}
 

@@ -940,7 +940,7 @@ namespace Match3Board
         {
             // A shake also lands here, through the OnEnable subscription, so the button state
             // gates both ways of triggering a shuffle.
-            if(!global::Shuffle.instance.btShuffle.enabled) return;
+            if(!global::Shuffle.instance.btShuffle.Enabled) return;
             
             global::Shuffle.instance.ShuffleTime = 0;
             

@@ -56,6 +56,34 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		static HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		/// <summary>Collision step: OnCollisionEnter (to both objects) when a collider of an object with a Rigidbody
+		/// starts to overlap another enabled collider.</summary>
+		internal static void Simulate()
+		{
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			List<Collider> all = null;
+			foreach (Object o in Engine.LiveObjectsOfType(typeof(Rigidbody)))
+			{
+				Collider a = ((Rigidbody)o).GetComponent<Collider>();
+				if (a == null || !a.enabled) continue;
+				if (all == null) { all = new List<Collider>(); foreach (Object c in Engine.LiveObjectsOfType(typeof(Collider))) if (((Collider)c).enabled) all.Add((Collider)c); }
+				Bounds ba = a.bounds;
+				foreach (Collider b in all)
+				{
+					Bounds bb = b.bounds;
+					if (b == a || ba.max.x < bb.min.x || bb.max.x < ba.min.x || ba.max.y < bb.min.y || bb.max.y < ba.min.y || ba.max.z < bb.min.z || bb.max.z < ba.min.z) continue;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
+					now.Add(pair);
+					if (contacts.Contains(pair)) continue;
+					Engine.SendMessageTo(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
+					if (b) Engine.SendMessageTo(b.gameObject, "OnCollisionEnter", new Collision { collider = a });
+				}
+			}
+			contacts = now;
+		}
+
 		/// <summary>The nearest enabled collider of an active object whose box the ray crosses (rays run along z).</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
@@ -176,6 +204,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool playing;
+		/// <summary>Plays when its object is activated (off unless set).</summary>
+		public bool playOnAwake;
 		public bool isPlaying { get { return playing; } }
 		public int particleCount { get { return 0; } }
 		public void Play() { playing = true; }

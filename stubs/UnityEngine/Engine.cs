@@ -130,6 +130,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.components.ToArray())
 			{
+				if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play();
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed || !go.activeInHierarchy) continue;
 				if (!b.awoken)
@@ -491,6 +492,7 @@ namespace UnityEngine
 
 			RunStarts();
 			CallAll("FixedUpdate");
+			Physics.Simulate();
 			Input.SendMouseMessages();
 			CallAll("Update");
 			RunCoroutines(false);
@@ -537,16 +539,28 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Dictionary<Tuple<Type, string>, bool> hasMessage = new Dictionary<Tuple<Type, string>, bool>();
+		static readonly string[] frameMessages = { "FixedUpdate", "Update", "LateUpdate" };
 		static void CallAll(string message)
 		{
+			int index = Array.IndexOf(frameMessages, message);
 			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
 				if (b.destroyed || !b.started || !b.enabled || !b.gameObject.activeInHierarchy) continue;
-				Tuple<Type, string> key = Tuple.Create(b.GetType(), message);
-				bool has;
-				if (!hasMessage.TryGetValue(key, out has)) hasMessage[key] = has = FindMethod(b.GetType(), message) != null;
-				if (has) Call(b, message);
+				if (b.hooks == null)
+				{
+					b.hooks = new Action[frameMessages.Length];
+					for (int i = 0; i < frameMessages.Length; i++)
+					{
+						MethodInfo m = Array.Find(FindMethods(b.GetType(), frameMessages[i]), x => x.GetParameters().Length == 0);
+						if (m == null) continue;
+						string name = frameMessages[i];
+						b.hooks[i] = m.ReturnType == typeof(void) ? (Action)Delegate.CreateDelegate(typeof(Action), b, m) : () => Call(b, name);
+					}
+				}
+				Action hook = b.hooks[index];
+				if (hook == null) continue;
+				try { hook(); }
+				catch (Exception e) { Debug.LogException(e); }
 			}
 		}
 

@@ -186,7 +186,8 @@ namespace UnityEngine
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public bool CompareTag(string t) { return _gameObject.tag == t; }
 
-		internal void ResetEngineState() { awoken = false; started = false; enabledCalled = false; }
+		internal Action[] hooks;   // the per-frame messages, bound once (FixedUpdate, Update, LateUpdate)
+		internal void ResetEngineState() { awoken = false; started = false; enabledCalled = false; hooks = null; }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return _gameObject.GetComponent(t); }

@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a billing service with no store. Initialize
 // hands the listener a controller with the configured products; every purchase answers unpaid
-// (OnPurchaseFailed, PaymentDeclined) and every restore answers false. Only a test may make the
-// next purchase paid, by setting UnityPurchasing.StandInPaysNextPurchase.
+// (OnPurchaseFailed, PaymentDeclined) and every restore answers false, one second later as a store
+// would. Only a test may make the next purchase paid, by setting UnityPurchasing.StandInPaysNextPurchase.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +40,7 @@ namespace UnityEngine.Purchasing
 		public static bool StandInPaysNextPurchase;
 
 		static int transactions;
+		static readonly List<KeyValuePair<float, Action>> answers = new List<KeyValuePair<float, Action>>();
 
 		static UnityPurchasing()
 		{
@@ -47,7 +48,19 @@ namespace UnityEngine.Purchasing
 			{
 				StandInPaysNextPurchase = false;
 				transactions = 0;
+				answers.Clear();
 			};
+			Engine.Tick += () =>
+			{
+				foreach (KeyValuePair<float, Action> a in answers.ToArray())
+					if (Time.unscaledTime >= a.Key && answers.Remove(a)) a.Value();
+			};
+		}
+
+		/// <summary>Runs a store answer one second (unscaled) from now.</summary>
+		internal static void Answer(Action answer)
+		{
+			answers.Add(new KeyValuePair<float, Action>(Time.unscaledTime + 1f, answer));
 		}
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -86,16 +99,20 @@ namespace UnityEngine.Purchasing
 				listener.OnPurchaseFailed(new Product(productId), PurchaseFailureReason.ProductUnavailable);
 				return;
 			}
-			if (UnityPurchasing.StandInPaysNextPurchase)
+			bool paid = UnityPurchasing.StandInPaysNextPurchase;
+			UnityPurchasing.StandInPaysNextPurchase = false;
+			UnityPurchasing.Answer(() =>
 			{
-				UnityPurchasing.StandInPaysNextPurchase = false;
-				product.transactionID = UnityPurchasing.NextTransactionID();
-				Engine.Log("[Billing] Purchase " + productId + ": paid (test switch)");
-				listener.ProcessPurchase(new PurchaseEventArgs(product));
-				return;
-			}
-			Engine.Log("[Billing] Purchase " + productId + ": not paid");
-			listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+				if (paid)
+				{
+					product.transactionID = UnityPurchasing.NextTransactionID();
+					Engine.Log("[Billing] Purchase " + productId + ": paid (test switch)");
+					listener.ProcessPurchase(new PurchaseEventArgs(product));
+					return;
+				}
+				Engine.Log("[Billing] Purchase " + productId + ": not paid");
+				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+			});
 		}
 
 		public T GetExtension<T>() where T : IStoreExtension
@@ -105,9 +122,12 @@ namespace UnityEngine.Purchasing
 
 		public void RestoreTransactions(Action<bool> callback)
 		{
-			Engine.Log("[Billing] RestoreTransactions: nothing to restore");
-			if (callback != null)
-				callback(false);
+			UnityPurchasing.Answer(() =>
+			{
+				Engine.Log("[Billing] RestoreTransactions: nothing to restore");
+				if (callback != null)
+					callback(false);
+			});
 		}
 	}
 }
