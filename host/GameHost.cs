@@ -198,7 +198,7 @@ namespace GameHost
 				if (!string.IsNullOrEmpty(t.text)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text);
 			List<string> buttons = new List<string>();
 			foreach (Collider c in UnityEngine.Object.FindObjectsOfType<Collider>())
-				if (c.enabled && (c.GetComponent<tk2dUIItem>() != null || c.GetComponent<MonoBehaviour>() != null)) buttons.Add(PathOf(c.transform));
+				if (c.enabled && !c.CompareTag("Token") && (c.GetComponent<tk2dUIItem>() != null || c.GetComponent<MonoBehaviour>() != null)) buttons.Add(PathOf(c.transform));
 			Engine.Log("buttons: " + string.Join(", ", buttons));
 		}
 

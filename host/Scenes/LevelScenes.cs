@@ -20,7 +20,7 @@ namespace GameHost
 			Engine.RegisterResource("background1", new tk2dSpriteCollectionData("background1"));
 			boardItems.Clear();
 
-			GameObject tab = Item("Tab");
+			GameObject tab = BoardItem("Tab");
 			BoardTab t = tab.Add<BoardTab>();
 			t.TabSprite = tab.Add<tk2dSprite>();
 			t.TabSprite.SetSprite("tile");
@@ -30,7 +30,7 @@ namespace GameHost
 			t.SpriteWood = Sprite(tab.transform, "Wood", "wood");
 			t.border2Sprite = Sprite(tab.transform, "Border2", null, false);
 
-			GameObject token = Item("Token");
+			GameObject token = BoardItem("Token");
 			token.tag = "Token";
 			token.Add<tk2dSprite>();
 			token.Add<BoxCollider>().size = new Vector3(50, 50, 1);
@@ -42,24 +42,24 @@ namespace GameHost
 			k.PresoSprite = Sprite(token.transform, "Preso", null, false);
 			k.Shine = Node("Shine", token).Add<tk2dClippedSprite>();
 
-			GameObject coin = Item("prefab_coin", true);
+			GameObject coin = BoardItem("prefab_coin", true);
 			coin.Add<Gold>().Score = Label(coin.transform, "Score");
 			foreach (string name in new[] { "prefab_boxbreak", "prefab_rockbreak", "prefab_metalbreak", "particle_explodetoken",
 				"token_explode", "bomb_explode", "TokenMatchEffect", "prefab_bombcreate", "prefab_icebreak", "prefab_chainbreak" })
-				Item(name, true).Add<TokenMatchScript>();
-			Item("SpecialTokenFound").Add<tk2dSprite>().gameObject.Add<SpecialTokenFound>();
-			Item("FallSprite").Add<tk2dSprite>().gameObject.Add<FallSprite>();
-			GameObject fill = Item("TokenMatchFillPower", true);
+				BoardItem(name, true).Add<TokenMatchScript>();
+			BoardItem("SpecialTokenFound").Add<tk2dSprite>().gameObject.Add<SpecialTokenFound>();
+			BoardItem("FallSprite").Add<tk2dSprite>().gameObject.Add<FallSprite>();
+			GameObject fill = BoardItem("TokenMatchFillPower", true);
 			fill.GetComponent<ParticleSystem>().playOnAwake = true;
 			fill.Add<TokenMatchFillPower>();
-			GameObject score = Item("prefab_score");
+			GameObject score = BoardItem("prefab_score");
 			score.Add<ScoreEffect>().label = Label(score.transform, "label");
-			Item("Power_Shuriken").Add<tk2dSprite>().gameObject.Add<Power_Shuriken>();
-			GameObject dragon = Item("prefab_dragonfire", true);
+			BoardItem("Power_Shuriken").Add<tk2dSprite>().gameObject.Add<Power_Shuriken>();
+			GameObject dragon = BoardItem("prefab_dragonfire", true);
 			dragon.Add<Power_Dragon>().Fire = dragon.GetComponent<ParticleSystem>();
 			foreach (Power_Kunai_Direction d in new[] { Power_Kunai_Direction.Left, Power_Kunai_Direction.Right })
 			{
-				GameObject kunai = Item("Power_Kunai_" + d);
+				GameObject kunai = BoardItem("Power_Kunai_" + d);
 				kunai.Add<tk2dSprite>();
 				kunai.Add<BoxCollider>().size = new Vector3(10, 10, 2);
 				kunai.Add<Rigidbody>();
@@ -69,7 +69,7 @@ namespace GameHost
 		}
 
 		/// <summary>A pool item (inactive until spawned); an effect gets a renderer and a particle system.</summary>
-		static GameObject Item(string name, bool effect = false)
+		static GameObject BoardItem(string name, bool effect = false)
 		{
 			GameObject go = Node(name, (Transform)null, false);
 			if (effect) { go.Add<MeshRenderer>(); go.Add<ParticleSystem>(); }
@@ -128,7 +128,7 @@ namespace GameHost
 			GameObject shuffle = Node("Shuffle", up);
 			Shuffle sh = shuffle.Add<Shuffle>();
 			sh.HaloSprite = Sprite(shuffle.transform, "Halo", "shuffle_halo");
-			sh.ProgreesBar = Bar(shuffle.transform);
+			sh.ProgreesBar = ProgressBar(shuffle.transform);
 			sh.btShuffle = HoverButton(shuffle.transform, "btShuffle", null, null, "shuffle");
 			sh.btShuffle.Enabled = false;
 
@@ -147,7 +147,7 @@ namespace GameHost
 			BuildLevelDialogs(li, cmm, sh);
 		}
 
-		static tk2dUIProgressBar Bar(Transform parent)
+		static tk2dUIProgressBar ProgressBar(Transform parent)
 		{
 			tk2dClippedSprite clip = Node("ProgressBar", parent).Add<tk2dClippedSprite>();
 			tk2dUIProgressBar bar = clip.gameObject.Add<tk2dUIProgressBar>();
@@ -162,7 +162,7 @@ namespace GameHost
 			go.Add<BoxCollider>();
 			Match3Board.Task t = go.Add<Match3Board.Task>();
 			t.HaloSprite = Sprite(go.transform, "Halo", "task_halo");
-			t.ProgreesBar = Bar(go.transform);
+			t.ProgreesBar = ProgressBar(go.transform);
 			t.TaskParticle = Node("Particle", go).Add<ParticleSystem>();
 			t.popProgress = Sprite(go.transform, "popProgress", "task_pop").gameObject;
 			t.labelProgress = Label(Node("Progress", go).transform, "count");
@@ -254,12 +254,12 @@ namespace GameHost
 
 			GameObject done = li.formLevelCompleted = Dialog(ui, "formLevelCompleted", "levelcompleted");
 			formLevelCompleted fl = done.Add<formLevelCompleted>();
-			fl.lbMovements = Result(done, "Movements", "movesused");
-			fl.lbMovementsRemain = Result(done, "MovementsRemain", "movesleft");
-			fl.lbScore = Result(done, "Score", "score");
-			fl.lbGoldTile = Result(done, "GoldTile", "goldtiles");
-			fl.lbTotalGold = Result(done, "TotalGold", "totalgold");
-			fl.lbPercenteCompleted = Result(done, "PercentCompleted", "completed");
+			fl.lbMovements = ResultLabel(done, "Movements", "movesused");
+			fl.lbMovementsRemain = ResultLabel(done, "MovementsRemain", "movesleft");
+			fl.lbScore = ResultLabel(done, "Score", "score");
+			fl.lbGoldTile = ResultLabel(done, "GoldTile", "goldtiles");
+			fl.lbTotalGold = ResultLabel(done, "TotalGold", "totalgold");
+			fl.lbPercenteCompleted = ResultLabel(done, "PercentCompleted", "completed");
 			fl.LevelBar = Node("LevelBar", done).Add<tk2dClippedSprite>();
 			fl.btContinue = LevelLink(done.transform, "Continue", "village", "continue").gameObject;
 
@@ -281,7 +281,7 @@ namespace GameHost
 			show.SendMessageOnToggleMethodName = "HelpToggle";
 		}
 
-		static TextMeshPro Result(GameObject dialog, string name, string caption)
+		static TextMeshPro ResultLabel(GameObject dialog, string name, string caption)
 		{
 			TextMeshPro value = Label(dialog.transform, name);
 			Term(value.transform, "caption", caption);
