@@ -44,8 +44,8 @@ public class BoardTests
 		{
 			string show = run.Do("show");
 			Assert.Contains("labelLevelStart: Level 1", show);
-			Assert.Contains("Goal1/text: Collect 6 cherry blossoms", show);
-			Assert.Contains("Goal2/text: Collect 6 lanterns", show);
+			Assert.Contains("Goal1/text: Collect 6 red tokens", show);
+			Assert.Contains("Goal2/text: Collect 6 green tokens", show);
 			Assert.DoesNotContain("Goal3/text", show);
 			Assert.Contains("formHelpMatchMode/Chain", show);
 			Assert.Equal(0f, LevelInterface.instance.btStartLevel.transform.localScale.x);
