@@ -80,15 +80,7 @@ namespace DG.Tweening
 	{
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			Tweener t = new Tweener();
-			t.duration = duration;
-			t.startup = relative =>
-			{
-				float start = getter();
-				float end = relative ? start + endValue : endValue;
-				return p => setter(start + (end - start) * p);
-			};
-			return TweenManager.Add(t);
+			return ShortcutExtensions.FloatTween(null, duration, () => getter(), v => setter(v), endValue);
 		}
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)

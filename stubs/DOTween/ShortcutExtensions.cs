@@ -112,7 +112,7 @@ namespace DG.Tweening
 			return TweenManager.Add(t);
 		}
 
-		static Tweener FloatTween(object target, float duration, Func<float> getter, Action<float> setter, float endValue)
+		internal static Tweener FloatTween(object target, float duration, Func<float> getter, Action<float> setter, float endValue)
 		{
 			Tweener t = new Tweener();
 			t.target = target;
