@@ -12,6 +12,22 @@ namespace GameHost
 {
 	public static class BoardCommands
 	{
+		static Vector3 hintFrom;
+		static bool watching;
+
+		/// <summary>Keeps where the hint arrow stood when it was shown: its bob then moves it on by up to a cell.</summary>
+		public static void WatchHint()
+		{
+			if (watching) return;
+			watching = true;
+			Engine.Tick += () =>
+			{
+				LevelInterface li = LevelInterface.instance;
+				if (li != null && li.HintArrow != null && li.HintArrow.gameObject.activeInHierarchy && li.HintArrow.TickCount <= Time.deltaTime)
+					hintFrom = li.HintArrow.transform.position;
+			};
+		}
+
 		public static bool Execute(string[] w)
 		{
 			string cmd = w[0].ToLowerInvariant();
@@ -27,7 +43,7 @@ namespace GameHost
 					Press(false);
 					return true;
 				case "board":
-					if (Board.board == null) Engine.Log("[host] no board");
+					if (Board.board == null || Board.board.Tabs == null || !Board.board.Tabs.Cast<BoardTab>().Any(t => t != null && t.Visible)) Engine.Log("[host] no board");
 					else Print(Board.board);
 					return true;
 				case "shake":
@@ -72,8 +88,9 @@ namespace GameHost
 				BoardCamera.instance.GetComponent<tk2dCamera>().ZoomFactor, t.position.x, t.position.y));
 		}
 
-		/// <summary>The visible cells row by row: the token's sprite ("." when empty) and the tile marks (gold layers,
-		/// wood, metal state, a lock), then the goals (counted/needed) and the moves.</summary>
+		/// <summary>The visible cells row by row: the token's sprite ("." when empty), the tile marks (gold layers, wood,
+		/// metal state, a lock) and "~" while the token shakes (the pop and chain hint), then the swap hint's arrow, the
+		/// goals (counted/needed) and the moves.</summary>
 		static void Print(Board b)
 		{
 			BoardTab[,] tabs = b.Tabs;
@@ -87,8 +104,14 @@ namespace GameHost
 			for (int r = visible.Min(i => i / cols); r <= visible.Max(i => i / cols); r++)
 			{
 				line.Clear().Append(r.ToString().PadLeft(3) + "  ");
-				for (int c = c0; c <= c1; c++) line.Append(Cell(tabs[c, r]).PadRight(12));
+				for (int c = c0; c <= c1; c++) line.Append((Cell(tabs[c, r]) + " ").PadRight(12));
 				Engine.Log(line.ToString().TrimEnd());
+			}
+			HintArrow arrow = LevelInterface.instance.HintArrow;
+			if (arrow.gameObject.activeInHierarchy)
+			{
+				BoardTab from = visible.Select(i => tabs[i % cols, i / cols]).OrderBy(t => Mathf.Abs(t.transform.position.x - hintFrom.x) + Mathf.Abs(t.transform.position.y - hintFrom.y)).First();
+				Engine.Log("hint: arrow " + arrow.Direction + " from " + from.Coluna + " " + from.Linha);
 			}
 			BoardObjectives o = b.Objectives;
 			var goals = new[] { Tuple.Create(o.Token1SpriteName, o.Token1), Tuple.Create(o.Token2SpriteName, o.Token2),
@@ -108,6 +131,7 @@ namespace GameHost
 			if (tab.Wood) s += "/wood";
 			if (tab.MetalTile > 0) s += "/metal" + tab.MetalTile;
 			if (tab.Token != null && tab.Token.PresoPattern != "") s += "/" + tab.Token.PresoPattern;
+			if (tab.Token != null && LeanTween.isTweening(tab.Token.gameObject)) s += "~";
 			return s;
 		}
 	}

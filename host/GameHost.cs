@@ -63,6 +63,7 @@ namespace GameHost
 			Engine.PersistentDataPath = options.DataDir;
 			Directory.CreateDirectory(options.DataDir);
 			Scenes.RegisterAll();
+			BoardCommands.WatchHint();
 			Engine.LoadSceneNow("loading", false);
 		}
 
@@ -77,15 +78,22 @@ namespace GameHost
 				return 2;
 			}
 			Start(o);
+			Run(Console.In);
+			return 0;
+		}
+
+		/// <summary>Runs the commands read from the input until quit or its end, then the player's quit sequence.</summary>
+		public static void Run(TextReader input)
+		{
 			string line;
-			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+			while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
 			{
 				line = line.Trim();
 				if (line.Length == 0 || line.StartsWith("#")) continue;
 				Engine.Log("> " + line);
 				Execute(line);
 			}
-			return 0;
+			Engine.Shutdown();
 		}
 
 		/// <summary>Runs one typed command.</summary>
@@ -110,10 +118,19 @@ namespace GameHost
 						break;
 				}
 			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			catch (Exception e) when ((e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) && !FromGame(e))
 			{
 				Engine.Log("[host] bad command: " + line + " (" + e.Message + ")");
 			}
+			catch (Exception e) { Debug.LogException(e); }
+		}
+
+		/// <summary>An exception thrown in the game's code (a script error, logged as the player does) rather than in the
+		/// host's reading of the command.</summary>
+		static bool FromGame(Exception e)
+		{
+			return new System.Diagnostics.StackTrace(e).GetFrames().Any(f => f.GetMethod() != null && f.GetMethod().DeclaringType != null
+				&& f.GetMethod().DeclaringType.Assembly == typeof(Main).Assembly);
 		}
 
 		public static void Settle() { for (int i = 0; i < SettleFrames && !Engine.QuitRequested; i++) Engine.Step(); }
@@ -146,6 +163,8 @@ namespace GameHost
 		{
 			GameObject go = Find(path);
 			if (go == null) { Engine.Log("[host] no active object named " + path); return; }
+			string hidden = Unreachable(go);
+			if (hidden != null) { Engine.Log("[host] " + path + " takes no click: " + hidden); return; }
 			Collider col = go.GetComponent<Collider>();
 			if (col != null && !col.enabled) { Engine.Log("[host] " + path + " is disabled"); return; }
 			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
@@ -159,6 +178,39 @@ namespace GameHost
 				if (go.activeInHierarchy) go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 			}
 			if (item == null && button == null && col == null) Engine.Log("[host] " + path + " is not clickable");
+		}
+
+		/// <summary>Why a player could not hit the object, or null: scaled to nothing, out of its camera's view, or behind
+		/// the backdrop of the open top dialog. A uGUI canvas and a popup scene loaded additively are drawn over the scene
+		/// and its dialogs.</summary>
+		public static string Unreachable(GameObject go)
+		{
+			Vector3 s = go.transform.lossyScale;
+			if (s.x == 0 || s.y == 0) return "it is scaled to nothing";
+			if (go.GetComponentInParent<Canvas>() != null) return null;
+			if (!InView(go.transform)) return "it is out of view";
+			string scene = Engine.SceneOf(go);
+			if (scene != Engine.ActiveScene && scene != Engine.PersistentScene) return null;
+			GameObject top = GameUtils.ModalDialogs.LastOrDefault(d => d != null && d.activeInHierarchy);
+			if (top != null && !go.transform.IsChildOf(top.transform)) return "it is behind the dialog " + top.name;
+			return null;
+		}
+
+		/// <summary>Inside the view of its camera (one on it, an ancestor or an ancestor's child, else the main one).</summary>
+		static bool InView(Transform t)
+		{
+			Camera cam = null;
+			for (Transform a = t; a != null && cam == null; a = a.parent)
+			{
+				cam = a.GetComponent<Camera>();
+				foreach (Transform child in a) if (cam == null) cam = child.GetComponent<Camera>();
+			}
+			if (cam == null) cam = Camera.main;
+			if (cam == null) return true;
+			tk2dCamera tk = cam.GetComponent<tk2dCamera>();
+			float h = cam.orthographicSize / (tk != null ? tk.ZoomFactor : 1f), w = h * Screen.width / Screen.height;
+			Vector3 d = t.position - cam.transform.position;
+			return Mathf.Abs(d.x) <= w && Mathf.Abs(d.y) <= h;
 		}
 
 		/// <summary>Moves a slider (tk2d scrollbar) to a value from 0 to 1.</summary>
@@ -187,18 +239,19 @@ namespace GameHost
 			Engine.Step();
 		}
 
-		/// <summary>Prints the active scene, the open dialogs, the visible texts and the buttons that take clicks.</summary>
+		/// <summary>Prints the active scene, the open dialogs, the visible texts and the buttons that take clicks, each by
+		/// the rule of Unreachable.</summary>
 		public static void Show()
 		{
 			Engine.Log("scene: " + Engine.ActiveScene);
 			Engine.Log("dialogs: " + string.Join(", ", GameUtils.ModalDialogs.Where(d => d != null && d.activeInHierarchy).Select(d => d.name)));
 			foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>())
-				if (t.enabled && t.color.a > 0 && !string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
+				if (t.enabled && t.color.a > 0 && !string.IsNullOrEmpty(t.text) && (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && Unreachable(t.gameObject) == null) Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", " | "));
 			foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
-				if (!string.IsNullOrEmpty(t.text)) Engine.Log("text " + PathOf(t.transform) + ": " + t.text);
+				if (!string.IsNullOrEmpty(t.text) && Unreachable(t.gameObject) == null) Engine.Log("text " + PathOf(t.transform) + ": " + t.text);
 			List<string> buttons = new List<string>();
 			foreach (Collider c in UnityEngine.Object.FindObjectsOfType<Collider>())
-				if (c.enabled && !c.CompareTag("Token") && (c.GetComponent<tk2dUIItem>() != null || c.GetComponent<MonoBehaviour>() != null)) buttons.Add(PathOf(c.transform));
+				if (c.enabled && !c.CompareTag("Token") && (c.GetComponent<tk2dUIItem>() != null || c.GetComponent<MonoBehaviour>() != null) && Unreachable(c.gameObject) == null) buttons.Add(PathOf(c.transform));
 			Engine.Log("buttons: " + string.Join(", ", buttons));
 		}
 

@@ -42,13 +42,15 @@ public class BoardTests
 	{
 		using (GameRun run = Level.Start(MatchMode.mmToChoose, 1, "", null))
 		{
-			string show = run.Do("show");
+			string show = run.Show("wait 2");
 			Assert.Contains("labelLevelStart: Level 1", show);
 			Assert.Contains("Goal1/text: Collect 6 red tokens", show);
 			Assert.Contains("Goal2/text: Collect 6 green tokens", show);
 			Assert.DoesNotContain("Goal3/text", show);
 			Assert.Contains("formHelpMatchMode/Chain", show);
 			Assert.Equal(0f, LevelInterface.instance.btStartLevel.transform.localScale.x);
+			Assert.Contains("Start takes no click: it is scaled to nothing", run.Do("click Start"));
+			Assert.Equal(BoardStatus.bsShowing, Level.B.Status);
 			run.Do("click Chain", "wait 1.5");
 			Assert.Equal(MatchMode.mmChain, Main.main.player.MatchMode);
 			Assert.Equal(MatchMode.mmChain, Level.B.MatchMode);
@@ -61,6 +63,17 @@ public class BoardTests
 			Assert.Equal(1f, Level.B.Tabs[6, 6].TabSprite.color.a);
 			Assert.Equal(1f, LevelInterface.instance.ToolbarPowerUp.transform.localScale.x);
 			Assert.Contains("MatchMode/Mode/label: Chain mode", run.Do("show"));
+		}
+	}
+
+	[Fact]
+	public void TheEndOfInputRunsTheQuitSequenceWhichSavesTheModePickedInALevel()
+	{
+		using (GameRun run = Level.Start(MatchMode.mmToChoose, 1, "", null))
+		{
+			run.Do("wait 2", "click Pop");
+			GameHost.Game.Run(new System.IO.StringReader(""));
+			using (run.Restart()) Assert.Equal(MatchMode.mmPop, Main.main.player.MatchMode);
 		}
 	}
 
@@ -223,14 +236,15 @@ public class BoardTests
 		using (GameRun run = Level.Start(MatchMode.mmSwap, 1, "", "3,7,red"))
 		{
 			Assert.False(LevelInterface.instance.HintArrow.gameObject.activeSelf);
-			run.Do("wait 10.2");
+			string board = run.Do("wait 10.2", "board");
 			Assert.True(LevelInterface.instance.HintArrow.gameObject.activeSelf);
+			Assert.Contains("hint: arrow Right from 3 7", board);
 		}
 		using (GameRun run = Level.Start(MatchMode.mmPop, 1, "", "4,5,red"))
 		{
-			run.Do("wait 10.2");
-			Assert.True(LeanTween.isTweening(Level.At(4, 5).gameObject));
-			Assert.False(LeanTween.isTweening(Level.At(3, 3).gameObject));
+			string board = run.Do("wait 10.2", "board");
+			Assert.Equal(3, board.Split('~').Length - 1);
+			Assert.Contains("  5  green       red~", board);
 		}
 	}
 

@@ -13,7 +13,8 @@ public class BootTests
 			string show = run.Do("show");
 			Assert.Contains("scene: mainmenu", show);
 			Assert.Contains("dialogs: formCreatePlayer", show);
-			Assert.Contains("MainMenu/Play/caption: Play", show);
+			Assert.DoesNotContain("MainMenu/Play", show);
+			Assert.Contains("Play takes no click: it is behind the dialog formCreatePlayer", run.Do("click Play"));
 			Assert.DoesNotContain("formCreatePlayer/Cancel", show.Substring(show.IndexOf("buttons:")));
 			Assert.Contains("[Ads] Start", run.Log);
 			Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);

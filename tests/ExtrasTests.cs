@@ -62,16 +62,18 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void RatePromptShowsOnTheThirdStartAndItsButtonsDoWhatTheySay()
+	public void RatePromptShowsOnTheThirdStartInThePlayersLanguageAndItsButtonsDoWhatTheySay()
 	{
 		using (GameRun run = new GameRun("--publisher GoogleAndroidFree").WithPlayer())
 		{
+			run.Do("click Options", "click French", "click OK");
 			run.Restart("--publisher GoogleAndroidFree").Do("wait 2");
 			Assert.False(RateControl.instance.formRate.gameObject.activeSelf);
 			GameRun third = run.Restart("--publisher GoogleAndroidFree");
-			third.Do("wait 2");
+			string show = third.Show("wait 2");
 			formRate form = RateControl.instance.formRate;
 			Assert.True(form.gameObject.activeSelf);
+			Assert.Contains("formRate(Clone)/title: Noter", show);
 			third.Do("click RemindLater", "wait 1");
 			Assert.False(form.gameObject.activeSelf);
 			Assert.False(RateControl.instance.DontAsk);

@@ -74,7 +74,7 @@ public class LevelTests
 			run.Do("click Restart", "wait 4");
 			Assert.NotSame(old, Level.B);
 			Assert.Equal("scene1", Engine.ActiveScene);
-			run.Do("click Menu", "click Village", "wait 3");
+			run.Do("click Start", "wait 2", "click Menu", "click Village", "wait 3");
 			Assert.Equal("village", Engine.ActiveScene);
 		}
 	}

@@ -18,7 +18,7 @@ public class PlayerTests
 			Assert.Equal("Ana", Main.main.player.Name);
 			Assert.True(File.Exists(Path.Combine(run.DataDir, "save.sav")));
 			Assert.Contains("dialogs: formGameMode(Clone)", show);
-			Assert.Contains("MainMenu/Welcome: Welcome, Ana!", show);
+			Assert.Contains("MainMenu/Welcome: Welcome, Ana!", run.Show("click OK"));
 		}
 	}
 

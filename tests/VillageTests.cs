@@ -40,6 +40,7 @@ public class VillageTests
 	{
 		using (GameRun run = new GameRun().WithPlayer())
 		{
+			Quiet(Main.main.player);
 			run.Do("click Play", "wait 2.5");
 			Assert.Equal("intro", Engine.ActiveScene);
 			Intro intro = UnityEngine.Object.FindObjectOfType<Intro>();
@@ -79,7 +80,7 @@ public class VillageTests
 			Assert.Equal("00001234", Text("ToolBarUp/Gold"));
 			Assert.Equal("7", Text("ToolBarUp/ExtraMoves"));
 
-			string show = run.Show("click building2");
+			string show = run.Show("click Close", "wait 0.5", "click building2");
 			Assert.Contains("formHint/title: Fisherman's hut", show);
 			Assert.Contains("formHint/text: The old fisherman knows every wave.", show);
 			Assert.Equal("building2", Village.instance.Hint.hintSprite.CurrentSprite.name);

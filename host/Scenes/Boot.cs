@@ -118,7 +118,7 @@ namespace GameHost
 
 		static GameObject BuildRate()
 		{
-			GameObject root = UiNode("formRate", null);
+			GameObject root = UiNode("formRate", null, false);
 			formRate form = root.Add<formRate>();
 			Term(root.transform, "title", "rate");
 			Term(root.transform, "text", "ratetext");

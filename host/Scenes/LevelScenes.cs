@@ -215,7 +215,7 @@ namespace GameHost
 			frame.BoardTask1 = tasks[0]; frame.BoardTask2 = tasks[1]; frame.BoardTask3 = tasks[2]; frame.BoardTask4 = tasks[3];
 			frame.Task1 = rows[0]; frame.Task2 = rows[1]; frame.Task3 = rows[2]; frame.Task4 = rows[3];
 
-			GameObject mm = Dialog(ui, "formHelpMatchMode", "matchmode");
+			GameObject mm = Dialog(start.transform, "formHelpMatchMode", "matchmode");
 			li.formHelpMatchMode = mm.Add<formHelp>();
 			Term(mm.transform, "text", "helpmatchmode");
 			string[] modes = { "Swap", "Chain", "Pop" };

@@ -55,6 +55,8 @@ namespace UnityEngine
 			live.Add(go);
 		}
 		internal static bool IsLive(GameObject go) { return live.Contains(go); }
+		/// <summary>The scene that holds the object's root (PersistentScene once kept by DontDestroyOnLoad).</summary>
+		public static string SceneOf(GameObject go) { return go.transform.root.gameObject.scene; }
 		internal static List<GameObject> LiveGameObjects() { return new List<GameObject>(objects); }
 		internal static IEnumerable<Object> LiveObjectsOfType(Type t)
 		{
@@ -562,6 +564,17 @@ namespace UnityEngine
 				try { hook(); }
 				catch (Exception e) { Debug.LogException(e); }
 			}
+		}
+
+		/// <summary>The player's quit: OnApplicationQuit to every active script, then every object, newest first, disabled and
+		/// destroyed.</summary>
+		public static void Shutdown()
+		{
+			foreach (MonoBehaviour b in behaviours.ToArray())
+				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnApplicationQuit");
+			List<GameObject> all = LiveGameObjects();
+			all.Reverse();
+			foreach (GameObject go in all) if (go.transform.parent == null && !go.destroyed) DestroyNow(go);
 		}
 
 		/// <summary>Forgets every object, scene, resource and timer, so that a test starts from nothing.</summary>
