@@ -60,13 +60,6 @@ namespace HedgehogTeam.EasyTouch
 			if (On_Drag2Fingers != null) On_Drag2Fingers(new Gesture { swipeVector = delta });
 		}
 
-		/// <summary>A two-finger swipe of that vector (On_Swipe2Fingers).</summary>
-		public static void FireSwipe2Fingers(Vector2 swipe)
-		{
-			Engine.Log("[Touch] swipe 2 fingers " + swipe.x + " " + swipe.y);
-			if (On_Swipe2Fingers != null) On_Swipe2Fingers(new Gesture { swipeVector = swipe });
-		}
-
 		/// <summary>A double tap at that screen position (On_DoubleTap).</summary>
 		public static void FireDoubleTap(Vector2 position)
 		{

@@ -1,8 +1,7 @@
 // Stand-in for the Heyzap ads SDK (namespace Heyzap): no ad network. Fetch makes an ad of that
 // kind available; Show of an available ad reports "show" then "hide" to the display listener
-// (an unavailable one reports "failed"). Everything is printed with "[Ads]" and Show is recorded.
+// (an unavailable one reports "failed"). Everything is printed with "[Ads]".
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Heyzap
@@ -12,9 +11,6 @@ namespace Heyzap
 		public const int FLAG_NO_OPTIONS = 0;
 
 		public delegate void NetworkCallbackListener(string network, string callback);
-
-		/// <summary>Kinds of ads shown ("interstitial", "video", "incentivized"), oldest first.</summary>
-		public static List<string> Shown { get { return AdState.Shown; } }
 
 		public static void Start(string publisherID, int options)
 		{
@@ -69,7 +65,6 @@ namespace Heyzap
 		public static readonly AdState Interstitial = new AdState("interstitial");
 		public static readonly AdState Incentivized = new AdState("incentivized");
 		public static readonly AdState Video = new AdState("video");
-		public static readonly List<string> Shown = new List<string>();
 		public static HeyzapAds.NetworkCallbackListener NetworkListener;
 
 		const string Tag = "default";
@@ -87,7 +82,6 @@ namespace Heyzap
 					state.Available = false;
 					state.Listener = null;
 				}
-				Shown.Clear();
 				NetworkListener = null;
 			};
 		}
@@ -112,7 +106,6 @@ namespace Heyzap
 				Report("failed");
 				return;
 			}
-			Shown.Add(kind);
 			Engine.Log("[Ads] Show " + kind);
 			Report("show");
 			Report("hide");

@@ -19,8 +19,8 @@ namespace I2.Loc
 
 		/// <summary>
 		/// Reads CSV text whose header is "Key,Language1,Language2,..." (columns named "Type" or "Desc"
-		/// are skipped). Replace drops the current languages and terms first; Merge and None update and
-		/// add; AddNewTerms only adds terms not known yet. Returns "" or an error text.
+		/// are skipped). Replace drops the current languages and terms first; the other modes update and
+		/// add. Returns "" or an error text.
 		/// </summary>
 		public string Import_CSV(string category, string csv, eSpreadsheetUpdateMode mode, char separator)
 		{
@@ -55,8 +55,6 @@ namespace I2.Loc
 					continue;
 				if (!string.IsNullOrEmpty(category))
 					key = category + "/" + key;
-				if (mode == eSpreadsheetUpdateMode.AddNewTerms && terms.ContainsKey(key))
-					continue;
 
 				string[] translations;
 				if (!terms.TryGetValue(key, out translations))

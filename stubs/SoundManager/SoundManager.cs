@@ -1,17 +1,10 @@
 // Stand-in for the SoundManager library (global SoundManager class, static API). Sound is a
-// device: this records what would be played and prints it, and keeps the volumes and the
-// music connection so tests can read them. The host may put it on "prefab_soundmanager".
-using System.Collections.Generic;
+// device: this prints what would be played, and keeps the volumes so tests can read them.
+// The host may put it on "prefab_soundmanager".
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour
 {
-	/// <summary>Names of the sound effects played (PlaySFX, PlayCappedSFX), oldest first.</summary>
-	public static readonly List<string> Played = new List<string>();
-
-	/// <summary>The music connection playing (PlayConnection), null when stopped or none.</summary>
-	public static string CurrentConnection { get; private set; }
-
 	public static bool Paused { get; private set; }
 
 	static float volumeSFX = 1f;
@@ -24,8 +17,6 @@ public class SoundManager : MonoBehaviour
 
 	static void Clear()
 	{
-		Played.Clear();
-		CurrentConnection = null;
 		Paused = false;
 		volumeSFX = 1f;
 		volumeMusic = 1f;
@@ -33,13 +24,11 @@ public class SoundManager : MonoBehaviour
 
 	public static void PlayConnection(string connectionName, bool immediately = false, float delay = 0f)
 	{
-		CurrentConnection = connectionName;
 		Engine.Log("[Sound] PlayConnection " + connectionName);
 	}
 
 	public static void StopMusic()
 	{
-		CurrentConnection = null;
 		Engine.Log("[Sound] StopMusic");
 	}
 
@@ -112,7 +101,6 @@ public class SoundManager : MonoBehaviour
 	static void Record(string call, string clipName, bool looping, float delay)
 	{
 		string name = clipName ?? "(none)";
-		Played.Add(name);
 		string line = "[Sound] " + call + " " + name;
 		if (looping)
 			line += " looping";

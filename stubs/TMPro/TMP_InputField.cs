@@ -23,11 +23,6 @@ namespace TMPro
             set { m_Text = value ?? string.Empty; }
         }
 
-        public bool isFocused
-        {
-            get { return Focused == this; }
-        }
-
         public void ActivateInputField()
         {
             if (enabled && gameObject.activeInHierarchy)

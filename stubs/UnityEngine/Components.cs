@@ -20,13 +20,11 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		/// <summary>The box the ray test uses, in world space (translation and scale of the parent chain).</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
@@ -43,7 +41,7 @@ namespace UnityEngine
 			}
 		}
 	}
-	public class Rigidbody : Component { public bool isKinematic; public bool useGravity; }
+	public class Rigidbody : Component { }
 	public class Collision { public Collider collider; public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } } }
 
 	public struct RaycastHit
@@ -109,8 +107,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 360f;
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
 		public float depth;
 
 		/// <summary>The first enabled camera of an active object tagged "MainCamera".</summary>
@@ -121,15 +117,6 @@ namespace UnityEngine
 				foreach (Object o in Engine.LiveObjectsOfType(typeof(Camera)))
 					if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera")) return (Camera)o;
 				return null;
-			}
-		}
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Object o in Engine.LiveObjectsOfType(typeof(Camera))) if (((Camera)o).enabled) list.Add((Camera)o);
-				return list.ToArray();
 			}
 		}
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -100000f), Vector3.forward); }

@@ -44,7 +44,7 @@ namespace UnityEngine
 		static int suspended;
 		static string buildingScene;
 
-		class Invocation { public MonoBehaviour owner; public string name; public float time; public int frame; public float repeat; }
+		class Invocation { public MonoBehaviour owner; public string name; public float time; public int frame; }
 
 		// ---------------------------------------------------------------- objects and lifecycle
 
@@ -287,7 +287,7 @@ namespace UnityEngine
 
 		static void Advance(Coroutine c)
 		{
-			c.waitFor = null; c.endOfFrame = false; c.resumeTime = float.MinValue; c.resumeRealTime = float.MinValue;
+			c.waitFor = null; c.resumeTime = float.MinValue;
 			bool more;
 			try { more = c.routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); more = false; }
@@ -295,8 +295,6 @@ namespace UnityEngine
 			object y = c.routine.Current;
 			c.resumeFrame = Time.frameCount + 1;
 			if (y is WaitForSeconds) c.resumeTime = Time.time + ((WaitForSeconds)y).seconds;
-			else if (y is WaitForSecondsRealtime) c.resumeRealTime = Time.unscaledTime + ((WaitForSecondsRealtime)y).seconds;
-			else if (y is WaitForEndOfFrame) c.endOfFrame = true;
 			else if (y is Coroutine || y is AsyncOperation) c.waitFor = y;
 			else if (y is IEnumerator) c.waitFor = StartCoroutine(c.owner, (IEnumerator)y, null);
 		}
@@ -306,17 +304,16 @@ namespace UnityEngine
 		{
 			if (c.waitFor is Coroutine) return ((Coroutine)c.waitFor).done;
 			if (c.waitFor is AsyncOperation) return ((AsyncOperation)c.waitFor).isDone;
-			return Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime && Time.unscaledTime >= c.resumeRealTime;
+			return Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime;
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { Finish(c); continue; }
-				if (c.endOfFrame != endOfFrame) continue;
-				if (endOfFrame || Ready(c)) Advance(c);
+				if (Ready(c)) Advance(c);
 			}
 		}
 
@@ -325,17 +322,9 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray()) if (c.owner == (object)owner && which(c)) Finish(c);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string name, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, name = name, time = Time.time + time, frame = Time.frameCount + 1, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && (name == null || i.name == name));
+			invokes.Add(new Invocation { owner = owner, name = name, time = Time.time + time, frame = Time.frameCount + 1 });
 		}
 		static void RunInvokes()
 		{
@@ -344,7 +333,7 @@ namespace UnityEngine
 				if (!invokes.Contains(i)) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (Time.time < i.time || Time.frameCount < i.frame) continue;
-				if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				MethodInfo m = FindMethod(i.owner.GetType(), i.name);
 				if (m == null || m.GetParameters().Length != 0)
 					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
@@ -495,14 +484,13 @@ namespace UnityEngine
 			Physics.Simulate();
 			Input.SendMouseMessages();
 			CallAll("Update");
-			RunCoroutines(false);
+			RunCoroutines();
 			RunInvokes();
 			if (Tick != null)
 			{
 				try { Tick(); } catch (Exception e) { Debug.LogException(e); }
 			}
 			CallAll("LateUpdate");
-			RunCoroutines(true);
 
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 			{

@@ -34,7 +34,6 @@ namespace UnityEngine
 			KeyCode k;
 			return System.Enum.TryParse(name.Replace(" ", ""), true, out k) ? k : KeyCode.None;
 		}
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static bool GetMouseButton(int b) { return held.Contains(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }

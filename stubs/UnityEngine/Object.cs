@@ -16,7 +16,6 @@ namespace UnityEngine
 		string _name = "";
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() { return instanceId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
@@ -37,7 +36,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -190,11 +188,6 @@ namespace UnityEngine
 			}
 			return v;
 		}
-	}
-
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
 	}
 
 	public class TextAsset : Object

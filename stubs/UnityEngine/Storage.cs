@@ -47,16 +47,12 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogError("PlayerPrefs not saved: " + e.Message); }
 		}
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { JToken v; return Values.TryGetValue(key, out v) && v.Type == JTokenType.Integer ? (int)v : def; }
-		public static float GetFloat(string key, float def = 0f) { JToken v; return Values.TryGetValue(key, out v) && v.Type == JTokenType.Float ? (float)v : def; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { JToken v; return Values.TryGetValue(key, out v) && v.Type == JTokenType.String ? (string)v : def; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		internal static void Reset() { values = null; }
 	}
 
@@ -67,13 +63,6 @@ namespace UnityEngine
 		{
 			if (obj == null) return "";
 			return Write(obj, 0).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
-		}
-		public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-		public static object FromJson(string json, Type type)
-		{
-			object target = Create(type);
-			FromJsonOverwrite(json, target);
-			return target;
 		}
 		/// <summary>Keys present overwrite, missing keys keep their values, unknown keys are ignored; bad JSON throws.</summary>
 		public static void FromJsonOverwrite(string json, object target)

@@ -8,27 +8,17 @@ public class tk2dUIItem : MonoBehaviour
 {
     /// <summary>The object that receives the SendMessageOn... messages (none when null).</summary>
     public GameObject sendMessageTarget;
-    public string SendMessageOnDownMethodName = "";
-    public string SendMessageOnReleaseMethodName = "";
     public string SendMessageOnClickMethodName = "";
 
-    public event System.Action OnDown;
-    public event System.Action OnRelease;
     public event System.Action OnClick;
     public event System.Action<tk2dUIItem> OnDownUIItem;
     public event System.Action<tk2dUIItem> OnReleaseUIItem;
-    public event System.Action<tk2dUIItem> OnClickUIItem;
 
     // Raised by pointer hovering in tk2d; the console host has no hover, so they stay silent.
     public event System.Action OnHoverOver;
     public event System.Action OnHoverOut;
 
     bool isPressed;
-
-    public bool IsPressed
-    {
-        get { return isPressed; }
-    }
 
     /// <summary>
     /// True when a press would reach this item: the UI manager (if any) is enabled, some UI camera
@@ -58,22 +48,19 @@ public class tk2dUIItem : MonoBehaviour
         return true;
     }
 
-    /// <summary>Presses the item (OnDown events and message). Returns false if ignored.</summary>
+    /// <summary>Presses the item (OnDownUIItem). Returns false if ignored.</summary>
     public bool SimulateDown()
     {
         if (!CanBePressed)
             return false;
         isPressed = true;
-        if (OnDown != null)
-            OnDown();
         if (OnDownUIItem != null)
             OnDownUIItem(this);
-        DoSendMessage(SendMessageOnDownMethodName);
         return true;
     }
 
     /// <summary>
-    /// Releases a pressed item over itself: the release events and message, then the click ones.
+    /// Releases a pressed item over itself: OnReleaseUIItem, then the click event and message.
     /// Returns false if the item was not pressed or a press could not reach it now.
     /// </summary>
     public bool SimulateRelease()
@@ -84,18 +71,13 @@ public class tk2dUIItem : MonoBehaviour
         if (!CanBePressed)
             return false;
 
-        if (OnRelease != null)
-            OnRelease();
         if (OnReleaseUIItem != null)
             OnReleaseUIItem(this);
-        DoSendMessage(SendMessageOnReleaseMethodName);
 
         // The click belongs to the same press, so it follows even if a release handler has
         // hidden the item (e.g. by closing its dialog).
         if (OnClick != null)
             OnClick();
-        if (OnClickUIItem != null)
-            OnClickUIItem(this);
         DoSendMessage(SendMessageOnClickMethodName);
         return true;
     }

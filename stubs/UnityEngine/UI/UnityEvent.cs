@@ -33,16 +33,6 @@ namespace UnityEngine.Events
                 Listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Listeners.Clear();
-        }
-
         /// <summary>The inspector's wiring: calls `methodName` on `target`'s scripts when invoked.</summary>
         public void AddPersistentListener(GameObject target, string methodName)
         {
