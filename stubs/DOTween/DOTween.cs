@@ -1,7 +1,6 @@
 // Stand-in for the DOTween library (DG.Tweening): the static DOTween class (generic tweens, IsTweening, KillAll)
-// and the manager that runs every tween on the engine's frames.
+// and its list of tweens, run on the engine's frames (UnityEngine.TweenRunner).
 using System;
-using System.Collections.Generic;
 using DG.Tweening.Core;
 using UnityEngine;
 
@@ -9,125 +8,54 @@ namespace DG.Tweening.Core
 {
 	public delegate T DOGetter<out T>();
 	public delegate void DOSetter<in T>(T pNewValue);
-
-	// Keeps the running tweens and moves them on once per frame from UnityEngine.Engine.Tick (scaled time).
-	internal static class TweenManager
-	{
-		static readonly List<Tween> tweens = new List<Tween>();
-		static bool hooked;
-
-		internal static IEnumerable<Tween> Running { get { return tweens; } }
-
-		internal static T Add<T>(T tween) where T : Tween
-		{
-			if (!hooked)
-			{
-				hooked = true;
-				Engine.Tick += Update;
-				Engine.Resetting += Reset;
-			}
-			tweens.Add(tween);
-			return tween;
-		}
-
-		internal static void Kill(Tween tween)
-		{
-			tween.killed = true;
-			tweens.Remove(tween);
-		}
-
-		static void Update()
-		{
-			float dt = Time.deltaTime;
-			// Tweens made or killed by a callback during this update are seen from the next frame on.
-			List<Tween> running = new List<Tween>(tweens);
-			foreach (Tween tween in running)
-			{
-				if (!tween.IsAlive)
-					continue;
-				// As DOTween's safe mode does, a tween whose target was destroyed (or whose getter/setter fails)
-				// is killed quietly.
-				if (tween.TargetDestroyed)
-				{
-					tween.killed = true;
-					continue;
-				}
-				try
-				{
-					tween.Advance(dt);
-				}
-				catch (Exception e)
-				{
-					tween.killed = true;
-					Debug.LogWarning("DOTween: a tween was killed by an error in it: " + e);
-				}
-			}
-			tweens.RemoveAll(t => !t.IsAlive);
-		}
-
-		static void Reset()
-		{
-			foreach (Tween tween in tweens)
-				tween.killed = true;
-			tweens.Clear();
-		}
-	}
 }
 
 namespace DG.Tweening
 {
 	public static class DOTween
 	{
+		// As DOTween's safe mode does, a tween whose target was destroyed (or whose getter/setter fails) is killed quietly.
+		internal static readonly TweenRunner<Tweener> Tweens =
+			new TweenRunner<Tweener>(e => Debug.LogWarning("DOTween: a tween was killed by an error in it: " + e));
+
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return ShortcutExtensions.FloatTween(null, duration, () => getter(), v => setter(v), endValue);
+			return Tweens.Float(null, duration, () => getter(), v => setter(v), endValue);
 		}
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
 		{
-			Tweener t = new Tweener();
-			t.duration = duration;
-			t.startup = relative =>
+			Tweener t = Tweens.New(null, duration);
+			t.startup = () =>
 			{
 				Color start = getter();
-				Color end = relative
+				Color end = t.relative
 					? new Color(start.r + endValue.r, start.g + endValue.g, start.b + endValue.b, start.a + endValue.a)
 					: endValue;
 				return p => setter(Color.Lerp(start, end, p));
 			};
-			return TweenManager.Add(t);
+			return t;
 		}
 
 		// Tweens only the alpha of a colour; its other channels are left as they are at each step.
 		public static Tweener ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration)
 		{
-			Tweener t = new Tweener();
-			t.duration = duration;
-			t.startup = relative => AlphaSetter(getter, setter, endValue, relative);
-			return TweenManager.Add(t);
+			Tweener t = Tweens.New(null, duration);
+			t.startup = () => AlphaSetter(getter, setter, endValue, t.relative);
+			return t;
 		}
 
 		// True while a tween made on this target is alive (waiting for its delay included); false once it completed
 		// or was killed.
 		public static bool IsTweening(object target)
 		{
-			foreach (Tween tween in TweenManager.Running)
-				if (tween.IsAlive && tween.target != null && ReferenceEquals(tween.target, target))
-					return true;
-			return false;
+			return Tweens.Any(t => t.target != null && ReferenceEquals(t.target, target));
 		}
 
 		// Kills every tween without completing it; returns how many were killed.
 		public static int KillAll()
 		{
-			int killed = 0;
-			foreach (Tween tween in new List<Tween>(TweenManager.Running))
-			{
-				if (tween.IsAlive)
-					killed++;
-				TweenManager.Kill(tween);
-			}
-			return killed;
+			return Tweens.Kill(t => true);
 		}
 
 		internal static Action<float> AlphaSetter(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, bool relative)
