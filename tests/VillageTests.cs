@@ -275,41 +275,31 @@ public class VillageTests
 	}
 
 	[Fact]
-	public void ALockedGameShowsAnAdAndTheUnlockButton_AndTheEnjoyDialogWithItsButtons()
+	public void ALockedGameShowsAnAdEveryThirdVisitWithTheUnlockButton_AndTheEnjoyDialogOnTheTenthThenEveryFifth()
 	{
-		using (GameRun run = Enter(p => { Quiet(p); Village.NeedShowAd = 1; Main.main.SaveData.ShowEnjoy = 1; }))
+		// The main menu of a first start sets the ad count below zero, so the first visit shows an ad.
+		using (GameRun run = Enter(Quiet))
 		{
 			Assert.Contains("[Ads] Show video", run.Log.Substring(run.Log.LastIndexOf("[Scene] village")));
 			Assert.Equal(3, Village.NeedShowAd);
-			Assert.Equal(5, Main.main.SaveData.ShowEnjoy);
-			string show = run.Show("wait 4");
-			Assert.Contains("formEnjoy/hello: Hello Ana! Are you enjoying the game?", show);
+			Assert.Equal(9, Main.main.SaveData.ShowEnjoy);
+			run.Do("wait 4");
+			Assert.False(Active("formEnjoy"));
 			Assert.True(RemoveAds.instance.Visible);
 			Assert.Equal(0f, RemoveAds.instance.transform.position.x, 1);
+
+			Main.main.SaveData.ShowEnjoy = 1;
+			run.Do("click Menu", "click MainMenu", "wait 3", "click Play", "wait 3");
+			Assert.Equal(2, Village.NeedShowAd);
+			Assert.False(RemoveAds.instance.Visible);
+			Assert.Equal(5, Main.main.SaveData.ShowEnjoy);
+			Assert.Contains("formEnjoy/hello: Hello Ana! Are you enjoying the game?", run.Show("wait 2"));
 
 			run.Do("click Rate");
 			Assert.True(RateControl.instance.DontAsk);
 			Assert.Contains("[Billing]", run.Do("click UnlockNow", "wait 1"));
 			Assert.False(Main.main.SaveData.UnlockedGame);
 			Assert.Contains("[Ads] Show incentivized", run.Do("wait 3", "click WatchAD", "wait 1"));
-			Assert.False(Active("formEnjoy"));
-		}
-	}
-
-	[Fact]
-	public void AdsComeEveryThirdVisitAndTheEnjoyDialogOnTheTenthThenEveryFifth()
-	{
-		using (GameRun run = Enter(Quiet))
-		{
-			Assert.Equal(3, Village.NeedShowAd);
-			Assert.Equal(9, Main.main.SaveData.ShowEnjoy);
-			Assert.False(Active("formEnjoy"));
-			Main.main.SaveData.ShowEnjoy = 1;
-			run.Do("click Menu", "click MainMenu", "wait 3", "click Play", "wait 3");
-			Assert.Equal(2, Village.NeedShowAd);
-			Assert.False(RemoveAds.instance.Visible);
-			Assert.Equal(5, Main.main.SaveData.ShowEnjoy);
-			run.Do("wait 2", "click Close", "wait 1");
 			Assert.False(Active("formEnjoy"));
 		}
 	}
