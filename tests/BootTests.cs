@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -29,12 +30,20 @@ public class BootTests
 
 	static string SceneAfterKeyAt(float seconds)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "gametest-splash");
-		GameHost.Game.Boot(GameHost.Options.Parse(new[] { "--data", dir }));
-		Engine.Run(seconds);
-		GameHost.Game.Key("Space");
-		Engine.Run(5f - seconds);
-		return Engine.ActiveScene;
+		// A fresh data folder each time, removed after, as GameRun does.
+		string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			GameHost.Game.Boot(GameHost.Options.Parse(new[] { "--data", dir }));
+			Engine.Run(seconds);
+			GameHost.Game.Key("Space");
+			Engine.Run(5f - seconds);
+			return Engine.ActiveScene;
+		}
+		finally
+		{
+			Directory.Delete(dir, true);
+		}
 	}
 
 	[Fact]
