@@ -8,8 +8,9 @@ static class Level
 {
 	static readonly string[] Names = { "red", "green", "blue", "yellow" };
 
-	/// <summary>Level n in that mode (help popups off) up to the start dialog; with paint, Start is clicked, the board is
-	/// painted (a pattern with no line of three, then the cells "c,r,sprite") and play has begun.</summary>
+	/// <summary>Level n in that mode (help popups off) up to the start dialog when paint is null; otherwise Start is
+	/// clicked, the board is painted (a pattern with no line of three, then the cells "c,r,sprite" given, if any) and
+	/// play has begun.</summary>
 	public static GameRun Start(MatchMode mode, int n = 1, string args = "", params string[] paint)
 	{
 		GameRun run = new GameRun(args).WithPlayer();
