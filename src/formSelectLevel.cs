@@ -11,7 +11,7 @@ public class formSelectLevel : MonoBehaviour
     public int ActiveLevel = 1;
     public List<GameObject> Buttons = new List<GameObject>();
 
-    private void OnEnable()
+    private void Awake()
     {
         var x = -370;
         var y = 94;

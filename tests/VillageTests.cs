@@ -230,6 +230,16 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void TheLevelSelectListsEachLevelOnceWhenOpenedAgain()
+	{
+		using (GameRun run = Enter(p => { Quiet(p); p.Messages.Ending = true; }))
+		{
+			run.Do("click Play", "click Close", "wait 1", "click Play");
+			Assert.Equal(Enumerable.Range(1, 10), UnityEngine.Object.FindObjectsOfType<LevelArt>().Select(a => a.Level));
+		}
+	}
+
+	[Fact]
 	public void PastLevel100WithTheVillageBuiltTheEndingPlaysOnce()
 	{
 		using (GameRun run = Enter(p =>
