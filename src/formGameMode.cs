@@ -20,6 +20,7 @@ public class formGameMode : MonoBehaviour {
         // Keeps the mode as it was when the dialog opened, so Cancel can undo changes made through
         // the toggle.
         oldGameMode = Main.main.player.GameMode;
+        GameModeGroup.SelectedIndex = Main.main.player.GameMode == GameMode.gmChallenge ? 0 : 1;
     }
 
     public void GameModeChange()

@@ -53,6 +53,17 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void TheGameModeDialogShowsEachNewPlayersModeSoAPickTakes()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Do("type Ana", "click OK", "click Relaxed", "click OK");
+			run.Do("click ChangePlayer", "click New", "type Bob", "click OK", "click Relaxed", "click OK");
+			Assert.Equal(new[] { GameMode.gmRelaxed, GameMode.gmRelaxed }, Save.playerList.ConvertAll(p => p.GameMode));
+		}
+	}
+
+	[Fact]
 	public void PlayersDialogSelectsCreatesAndDeletes()
 	{
 		using (GameRun run = new GameRun().WithPlayer("Ana"))
