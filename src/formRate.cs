@@ -55,6 +55,7 @@ public class formRate : MonoBehaviour
     {
         SoundManager.PlaySFX("sfx-click");
         RateControl.instance.DontAsk = true;
+        RateControl.instance.LastVersionRated = Main.GameVersion;
         RateControl.instance.Save();
         Close();
     }

@@ -86,6 +86,18 @@ public class ExtrasTests
 	}
 
 	[Fact]
+	public void NoThanksOnTheRatePromptHoldsOnLaterStarts()
+	{
+		using (GameRun run = new GameRun().WithPlayer())
+		{
+			run.Restart();
+			Assert.DoesNotContain("[host]", run.Restart().Do("wait 2", "click NoThanks"));
+			run.Restart();
+			Assert.True(RateControl.instance.DontAsk);
+		}
+	}
+
+	[Fact]
 	public void RateCountersAskAtTheEighthStartAfterTheFirstAndAtTheTenthLevelUnlessDeclined()
 	{
 		using (GameRun run = new GameRun())
