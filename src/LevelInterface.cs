@@ -371,16 +371,16 @@ public class LevelInterface : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This spends 5 of the player's extra moves and adds them to the level's total. ExtraMoves is
-	/// not checked here and can go below zero.
+	/// This spends the extra moves the dialog offers, at most 5, and adds them to the level's total.
 	/// </summary>
 	public void Buy5Hints() {
 		GameUtils.CloseDialog(instance.formNoMovesLeft);
 
-		Main.main.player.ExtraMoves-=5;
-		Match3Board.Board.board.Info.TotalMovimentos+=5;
+		int moves = Mathf.Min(Main.main.player.ExtraMoves, 5);
+		Main.main.player.ExtraMoves-=moves;
+		Match3Board.Board.board.Info.TotalMovimentos+=moves;
 
-		labelExtraMoves.text = string.Format(LocalizationManager.GetTermTranslation("buyextramoves"),5);
+		labelExtraMoves.text = string.Format(LocalizationManager.GetTermTranslation("buyextramoves"),moves);
 		labelExtraMoves.gameObject.SetActive(true);
 		labelExtraMoves.transform.localScale = Vector3.zero;
 

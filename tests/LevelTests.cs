@@ -50,6 +50,21 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void OutOfMovesWithTwoExtraMovesUsesTwo()
+	{
+		using (GameRun run = Level.Start(MatchMode.mmPop))
+		{
+			Main.main.player.ExtraMoves = 2;
+			Level.B.Info.TotalMovimentos = 0;
+			Assert.Contains("You have 2 extra moves. Use 2?", run.Show("wait 3"));
+			string show = run.Show("click UseExtraMoves", "wait 0.5");
+			Assert.Contains("labelExtraMoves: +2 extra moves", show);
+			Assert.Contains("Moves/left: 2", show);
+			Assert.Equal(0, Main.main.player.ExtraMoves);
+		}
+	}
+
+	[Fact]
 	public void MenuOpensOptionsPagedGameHelpRestartAndTheVillage()
 	{
 		using (GameRun run = Level.Start(MatchMode.mmPop))
