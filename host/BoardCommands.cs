@@ -43,8 +43,7 @@ namespace GameHost
 					Press(false);
 					return true;
 				case "board":
-					if (Board.board == null || Board.board.Tabs == null || !Board.board.Tabs.Cast<BoardTab>().Any(t => t != null && t.Visible)) Engine.Log("[host] no board");
-					else Print(Board.board);
+					Print(Board.board);
 					return true;
 				case "shake":
 					Vector3 rest = Input.acceleration;
@@ -90,12 +89,13 @@ namespace GameHost
 
 		/// <summary>The visible cells row by row: the token's sprite ("." when empty), the tile marks (gold layers, wood,
 		/// metal state, a lock) and "~" while the token shakes (the pop and chain hint), then the swap hint's arrow, the
-		/// goals (counted/needed) and the moves.</summary>
+		/// goals (counted/needed) and the moves; "no board" when there is no visible cell (no level loaded).</summary>
 		static void Print(Board b)
 		{
-			BoardTab[,] tabs = b.Tabs;
-			int cols = tabs.GetLength(0), rows = tabs.GetLength(1);
-			var visible = Enumerable.Range(0, cols * rows).Where(i => tabs[i % cols, i / cols].Visible).ToList();
+			BoardTab[,] tabs = b == null ? null : b.Tabs;
+			int cols = tabs == null ? 0 : tabs.GetLength(0), rows = tabs == null ? 0 : tabs.GetLength(1);
+			var visible = Enumerable.Range(0, cols * rows).Where(i => tabs[i % cols, i / cols] != null && tabs[i % cols, i / cols].Visible).ToList();
+			if (visible.Count == 0) { Engine.Log("[host] no board"); return; }
 			int c0 = visible.Min(i => i % cols), c1 = visible.Max(i => i % cols);
 			Engine.Log("[board] " + b.MatchMode + ", " + b.Status + ", level " + Main.main.player.Level + ", " + Main.main.player.GameMode);
 			StringBuilder line = new StringBuilder("     ");
