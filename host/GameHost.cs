@@ -181,13 +181,13 @@ namespace GameHost
 		}
 
 		/// <summary>Why a player could not hit the object, or null: scaled to nothing, out of its camera's view, or behind
-		/// the backdrop of the open top dialog. A uGUI canvas and a popup scene loaded additively are drawn over the scene
-		/// and its dialogs.</summary>
+		/// the backdrop of the open top dialog. A uGUI canvas, Main's black message and a popup scene loaded additively are
+		/// drawn over the scene and its dialogs.</summary>
 		public static string Unreachable(GameObject go)
 		{
 			Vector3 s = go.transform.lossyScale;
 			if (s.x == 0 || s.y == 0) return "it is scaled to nothing";
-			if (go.GetComponentInParent<Canvas>() != null) return null;
+			if (go.GetComponentInParent<Canvas>() != null || go.GetComponentInParent<BlackMessage>() != null) return null;
 			if (!InView(go.transform)) return "it is out of view";
 			string scene = Engine.SceneOf(go);
 			if (scene != Engine.ActiveScene && scene != Engine.PersistentScene) return null;

@@ -191,6 +191,7 @@ public class RateControl : MonoBehaviour
         }
         // Set for every publisher, so the prompt stops even when no store page was opened.
         instance.DontAsk = true;
+        instance.LastVersionRated = Main.GameVersion;
         instance.Save();
     }
 

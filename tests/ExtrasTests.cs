@@ -100,6 +100,18 @@ public class ExtrasTests
 	}
 
 	[Fact]
+	public void RatingFromTheExtrasPopupHoldsOnLaterStarts()
+	{
+		using (GameRun run = new GameRun().WithPlayer())
+		{
+			run.Do("click Extras", "click Rate", "wait 1.5", "click RateNow");
+			run.Restart();
+			run.Restart().Do("wait 2");
+			Assert.False(RateControl.instance.formRate.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void RateCountersAskAtTheEighthStartAfterTheFirstAndAtTheTenthLevelUnlessDeclined()
 	{
 		using (GameRun run = new GameRun())

@@ -309,6 +309,7 @@ public class VillageTests
 			run.Do("click Rate");
 			Assert.True(RateControl.instance.DontAsk);
 			Assert.Contains("[Billing]", run.Do("click UnlockNow", "wait 1"));
+			Assert.Contains("labelBlack: Purchase failed.", run.Show());
 			Assert.False(Main.main.SaveData.UnlockedGame);
 			Assert.Contains("[Ads] Show incentivized", run.Do("wait 3", "click WatchAD", "wait 1"));
 			Assert.False(Active("formEnjoy"));
