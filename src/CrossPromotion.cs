@@ -27,10 +27,10 @@ public class crosspromotion : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Fades out over half a second, then hides the group once alpha drops below zero.
+        // Fades out over half a second, then hides the group once alpha reaches zero.
         if (Closing)
             CrossGroup.alpha -= (Time.deltaTime*2f);
-        if(CrossGroup.alpha<0f)
+        if(CrossGroup.alpha<=0f)
             CrossGroup.gameObject.SetActive(false);
 
     }
@@ -90,13 +90,14 @@ public class crosspromotion : MonoBehaviour
             {
                 string imageName = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners/" + item.AvatarImageName +".png");
                 // Images are downloaded only once, and only when the name resolves to a path
-                // inside the iconsbanners folder.
+                // inside the iconsbanners folder; a failed download is not kept, so it is tried
+                // again on the next update.
                 if (IsInsideFolder(imageName, iconsFolder) && !File.Exists(imageName))
                 {
                     Debug.Log("Downloading - " + UpdateUrl + "/iconsbanners/" + item.AvatarImageName + ".png");
                     var imageDownload = new WWW(UpdateUrl + "/iconsbanners/" + item.AvatarImageName + ".png");
                     yield return imageDownload;
-                    File.WriteAllBytes(imageName, imageDownload.bytes);
+                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imageName, imageDownload.bytes);
                     imageDownload.Dispose();
                 }
 
@@ -106,7 +107,7 @@ public class crosspromotion : MonoBehaviour
                     Debug.Log("Downloading - " + UpdateUrl + "/iconsbanners/" + item.BannerImageName + ".png");
                     var imageDownload = new WWW(UpdateUrl + "/iconsbanners/" + item.BannerImageName + ".png");
                     yield return imageDownload;
-                    File.WriteAllBytes(imageName, imageDownload.bytes);
+                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imageName, imageDownload.bytes);
                     imageDownload.Dispose();
                 }
             }
@@ -117,6 +118,7 @@ public class crosspromotion : MonoBehaviour
         {
             Debug.Log("CrossPromotion - Update Failed");
         }
+        www.Dispose();
 
     }
 

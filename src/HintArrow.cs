@@ -42,18 +42,18 @@ public class HintArrow : MonoBehaviour {
 			gameObject.transform.localEulerAngles = new Vector3 (0,0,180);
 			// Bobs 50 units along the direction of the arrow, ping-pong with one-second legs,
 			// repeated 10 times.
-			LeanTween.moveLocalX(this.gameObject,gameObject.transform.position.x-50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
+			LeanTween.moveLocalX(this.gameObject,gameObject.transform.localPosition.x-50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
 			break;
 		case HintArrowDirection.Right:
 			gameObject.transform.localEulerAngles = new Vector3 (0,0,0);
-			LeanTween.moveLocalX(this.gameObject,gameObject.transform.position.x+50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
+			LeanTween.moveLocalX(this.gameObject,gameObject.transform.localPosition.x+50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
 			break;
 		case HintArrowDirection.Up:
 			gameObject.transform.localEulerAngles = new Vector3 (0,0,90);
-			LeanTween.moveLocalY(this.gameObject,gameObject.transform.position.y+50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
+			LeanTween.moveLocalY(this.gameObject,gameObject.transform.localPosition.y+50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
 			break;
 		case HintArrowDirection.Down:
-			LeanTween.moveLocalY(this.gameObject,gameObject.transform.position.y-50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
+			LeanTween.moveLocalY(this.gameObject,gameObject.transform.localPosition.y-50f,1).setLoopPingPong().setEase(LeanTweenType.easeInOutSine).setRepeat(10);
 			gameObject.transform.localEulerAngles = new Vector3 (0,0,270);
 			break;
 		}

@@ -174,9 +174,9 @@ public class LevelInterface : MonoBehaviour {
 			}
 		}
 
-		// GetKey is true on every frame the key is held, so the menu is shown again each frame.
-		// The early return skips the rest of this Update while it is held.
-		if (Input.GetKey(KeyCode.Escape)) {
+		// The menu opens once per press; the early return skips the rest of this Update on that
+		// frame.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			ShowMenu(null);
 			return;
 		}

@@ -38,9 +38,9 @@ public class Loading : MonoBehaviour
             LoadLevel(LevelToLoad);
         }
         instance = this;
-        // Starts hidden; LoadLevel reactivates it, and Update hides it again as soon as LoadingNow
-        // is false.
-        this.gameObject.SetActive(false);
+        // Starts hidden unless that load is under way (deactivating would stop its coroutine);
+        // LoadLevel reactivates it, and Update hides it again as soon as LoadingNow is false.
+        if (!LoadingNow) this.gameObject.SetActive(false);
     }
 
     void OnEnable()

@@ -125,8 +125,10 @@ public class UsePowerUp : MonoBehaviour
                         Quaternion.identity);
             fire.GetComponent<Power_Dragon>().SetToken(transform.position, token.Anexasdoem, true);
         }
-        yield return new WaitForSeconds(1.0f);
+        // The button was deactivated above, which stops this coroutine at its yield, so it goes
+        // back to its place first.
         transform.localPosition = OriginalPosition;
+        yield return new WaitForSeconds(1.0f);
         PoderSelecionado = null;
         ScaleUpDown.Active = true;
     }

@@ -205,12 +205,13 @@ public class VillageGroup : MonoBehaviour {
                         {
                             Main.main.player.Messages.Group5Completed = true;
                             // At level 100 or above the flag is still set but no dialog is shown,
-                            // and the groups stay visible until the next check hides them.
+                            // and the groups stay visible until the next check hides them; the play
+                            // button, hidden while the group was ready, comes back either way.
                             if (Main.main.player.Level < 100)
                             {                                              
                                 Village.instance.formGeisha.Show(string.Format(I2.Loc.LocalizationManager.GetTermTranslation("allbuildingscompleted"),Main.main.player.Name),HideAllGroups);
-                                Village.instance.ShowGuiPlay();
                             }                                  
+                            Village.instance.ShowGuiPlay();
                         }
                         else
                         {

@@ -234,10 +234,10 @@ public class crosspromotion_games : MonoBehaviour
         {
             CurrentAvatar = Avatars[CurrentAvatarPos];
             Banner.sprite = CurrentAvatar.BannerSprite;
+            btPlayFree.gameObject.SetActive(!SameName() && CurrentAvatar.Game.IsFree());
+            btMoreInfo.gameObject.SetActive(!SameName() && !CurrentAvatar.Game.IsFree());
+            btPlayNow.gameObject.SetActive(SameName());
         }
-        btPlayFree.gameObject.SetActive(!SameName() && CurrentAvatar.Game.IsFree());
-        btMoreInfo.gameObject.SetActive(!SameName() && !CurrentAvatar.Game.IsFree());
-        btPlayNow.gameObject.SetActive(SameName());
     }
 
     public bool SameName()

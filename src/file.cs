@@ -231,12 +231,13 @@ public class MainConfig : MonoBehaviour
 
         Debug.Log("Persistet Data Path = " + SaveFolder);
         var Save = Path.Combine(SaveFolder, "save.sav");
-        // save.sav, UTF-8 JSON, takes priority, then the copy SaveGame keeps in PlayerPrefs when
-        // save.sav can't be written. save.dat, BSON, is read only when neither is there.
+        // The copy SaveGame keeps in PlayerPrefs when save.sav can't be written is the newer one,
+        // so it takes priority, then save.sav, UTF-8 JSON. save.dat, BSON, is read only when
+        // neither is there.
         if (File.Exists(Save) || PlayerPrefs.HasKey("SaveGame"))
         {
             var jsonData = string.Empty;
-            if (File.Exists(Save))
+            if (File.Exists(Save) && !PlayerPrefs.HasKey("SaveGame"))
             {
                 var bytes = File.ReadAllBytes(Save);
                 jsonData = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
@@ -343,11 +344,13 @@ public class MainConfig : MonoBehaviour
             try
             {
                 File.WriteAllBytes(Save, bytes);
+                PlayerPrefs.DeleteKey("SaveGame");
             }
-            catch
+            catch (Exception e)
             {
                 // If writing the file fails, the JSON goes to PlayerPrefs under "SaveGame", which
-                // Load reads back when there is no save.sav.
+                // Load reads before save.sav until a later write of the file succeeds.
+                Debug.LogError("Save file not written: " + e.Message);
                 PlayerPrefs.SetString("SaveGame", jsonData);
             }
 			stopWatch1.Stop();

@@ -42,7 +42,7 @@ public class interfaceMovements : MonoBehaviour
             if (MovimentAnim < moviment)
                 MovimentAnim = Mathf.Clamp(MovimentAnim + Time.deltaTime/5.0f, 0, moviment);
             else if (MovimentAnim > moviment)
-                MovimentAnim = Mathf.Clamp(MovimentAnim - Time.deltaTime/5.0f, 0, moviment);
+                MovimentAnim = Mathf.Clamp(MovimentAnim - Time.deltaTime/5.0f, moviment, MovimentAnim);
             radial.Value = MovimentAnim;
             radial2.Value = MovimentAnim;
             labelMoviments.text = (Board.board.Info.TotalMovimentos - Board.board.Statistics.Movements).ToString();

@@ -431,10 +431,12 @@ namespace Match3Board
                 {
                     currentRotation = desiredRotation;
 
-                    BoardTab[,] tempTabs = new BoardTab[Info.TotalColunas, Info.TotalLinhas];
+                    int lado = Mathf.Max(Info.TotalColunas, Info.TotalLinhas);
+                    BoardTab[,] tempTabs = new BoardTab[lado, lado];
                     // A right rotation is done as three quarter turns in the same direction as a
-                    // left one. The three calls share tempTabs, and each one re-copies Tabs first,
-                    // so the second and third calls start from the result of the one before.
+                    // left one. The three calls share tempTabs, which is square so that it holds
+                    // either shape, and each one re-copies Tabs first, so the second and third
+                    // calls start from the result of the one before.
                     if ( Rotating == RotatingStatus.RotateRight ) // 3 = Direita
                     {
                         RotacionaDefinitivamente(tempTabs);
@@ -473,21 +475,24 @@ namespace Match3Board
                 for ( int row = 0; row <= Info.TotalLinhas - 1; row++ )
                     tempTabs[col, row] = Tabs[col, row];
 
+            // The turned board has the row count as its column count and the other way round.
+            Tabs = new BoardTab[Info.TotalLinhas, Info.TotalColunas];
             for ( int col = 0; col <= Info.TotalColunas - 1; col++ )
                 for ( int row = 0; row <= Info.TotalLinhas - 1; row++ )
                 {
-                    // Maps (col, row) to (TotalColunas-1-row, col), a quarter turn. This is only a
-                    // true permutation when TotalColunas equals TotalLinhas; on a 6x8 board, row 7
-                    // maps to column -2 and throws.
-                    Tabs[Info.TotalColunas - 1 - row, col] = tempTabs[col, row];
-                    Tabs[Info.TotalColunas - 1 - row, col].Coluna = Info.TotalColunas - 1 - row;
-                    Tabs[Info.TotalColunas - 1 - row, col].Linha = col;
-                    Tabs[Info.TotalColunas - 1 - row, col].Configure();
+                    // Maps (col, row) to (TotalLinhas-1-row, col), a quarter turn.
+                    Tabs[Info.TotalLinhas - 1 - row, col] = tempTabs[col, row];
+                    Tabs[Info.TotalLinhas - 1 - row, col].Coluna = Info.TotalLinhas - 1 - row;
+                    Tabs[Info.TotalLinhas - 1 - row, col].Linha = col;
+                    Tabs[Info.TotalLinhas - 1 - row, col].Configure();
                     tempTabs[col, row].RotacionaDireita();
 
                     if ( tempTabs[col, row].TemAlgo(false) )
-                        tempTabs[col, row].Token.MovePara(Info.TotalColunas - 1 - row, col);
+                        tempTabs[col, row].Token.MovePara(Info.TotalLinhas - 1 - row, col);
                 }
+            int colunas = Info.TotalColunas;
+            Info.TotalColunas = Info.TotalLinhas;
+            Info.TotalLinhas = colunas;
         }
 
         public void VerificaCombinadosCom()

@@ -298,10 +298,10 @@ namespace Match3Board
 
         private void FixedUpdate()
         {
-            // A cell with no visible tile and no active border object switches itself off, which
-            // also stops its FixedUpdate.
+            // A cell with no visible tile, no border drawn on its own sprite and no active second
+            // border object switches itself off, which also stops its FixedUpdate.
             if (Application.isPlaying)
-                if (!Visible && !border1Sprite.gameObject.activeSelf && !border2Sprite.gameObject.activeSelf)
+                if (!Visible && !border1Sprite.GetComponent<Renderer>().enabled && !border2Sprite.gameObject.activeSelf)
                 {
                     gameObject.SetActive(false);
                 }

@@ -1106,8 +1106,7 @@ namespace Match3Board {
 			    gameObject.transform.Find("BombGlow").gameObject.SetActive(false);  
 			} else {
                 gerado = _tokenname;
-		        if (gerado == "bomb")
-                    gameObject.transform.Find("BombGlow").gameObject.SetActive(true);
+                gameObject.transform.Find("BombGlow").gameObject.SetActive(gerado == "bomb");
 			}
 
 			gameObject.GetComponent<tk2dSprite>().SetSprite(gerado);

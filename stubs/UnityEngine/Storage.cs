@@ -53,6 +53,7 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { JToken v; return Values.TryGetValue(key, out v) && v.Type == JTokenType.String ? (string)v : def; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		internal static void Reset() { values = null; }
 	}
 
