@@ -13,7 +13,14 @@ static class Level
 	/// play has begun.</summary>
 	public static GameRun Start(MatchMode mode, int n = 1, string args = "", params string[] paint)
 	{
+		return Start(mode, null, n, args, paint);
+	}
+
+	/// <summary>As above, with the level's file replaced by the text given, when there is one.</summary>
+	public static GameRun Start(MatchMode mode, string levelXml, int n, string args, string[] paint)
+	{
 		GameRun run = new GameRun(args).WithPlayer();
+		if (levelXml != null) Engine.RegisterResource("Levels/" + n, new TextAsset(levelXml));
 		Main.main.player.MatchMode = mode;
 		Main.main.player.Messages.helpmatchmode = true;
 		Main.main.player.Level = n;
@@ -227,6 +234,26 @@ public class BoardTests
 			Assert.Same(right, Level.At(4, 4));
 			Assert.Contains("RotateLeft is disabled", run.Do("click RotateLeft"));
 			run.Do("wait 1.5", "key RightArrow", "wait 1");
+			Assert.Same(corner, Level.At(9, 3));
+		}
+	}
+
+	[Fact]
+	public void ATallBoardTurnsIntoAWideOneAndBack()
+	{
+		string level = System.IO.File.ReadAllText(System.IO.Path.Combine(Engine.ResourcesFolder, "Levels", "1.xml"));
+		string hiddenRows = string.Concat(Enumerable.Range(0, 13).SelectMany(c => new[] { 13, 14 }.Select(r => "<tab coluna=\"" + c +
+			"\" linha=\"" + r + "\" visible=\"0\" nospawn=\"0\" emptyatstart=\"0\" goldtile=\"0\" wood=\"0\" token=\"\" presopattern=\"\" metal=\"0\"/>")));
+		level = level.Replace("totallinhas=\"13\"", "totallinhas=\"15\"").Replace("</level>", hiddenRows + "</level>");
+		using (GameRun run = Level.Start(MatchMode.mmPop, level, 1, "", new string[0]))
+		{
+			Token corner = Level.At(9, 3);
+			run.Do("click RotateLeft", "wait 0.5");
+			Assert.Equal(15, Level.B.Info.TotalColunas);
+			Assert.Equal(new[] { 15, 13 }, new[] { Level.B.Tabs.GetLength(0), Level.B.Tabs.GetLength(1) });
+			Assert.Same(corner, Level.At(3, 3));
+			run.Do("wait 1.5", "key RightArrow", "wait 1");
+			Assert.Equal(new[] { 13, 15 }, new[] { Level.B.Tabs.GetLength(0), Level.B.Tabs.GetLength(1) });
 			Assert.Same(corner, Level.At(9, 3));
 		}
 	}

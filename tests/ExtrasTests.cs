@@ -254,6 +254,7 @@ public class ExtrasTests
 		Directory.CreateDirectory(Path.Combine(dir, "iconsbanners"));
 		foreach (string f in Directory.GetFiles(Path.Combine(shipped, "iconsbanners")))
 			File.Copy(f, Path.Combine(dir, "iconsbanners", Path.GetFileName(f)).Replace("three-", "four-"));
+		File.Delete(Path.Combine(dir, "iconsbanners", "four-icon.png"));
 		File.WriteAllText(Path.Combine(dir, "games.txt"), File.ReadAllText(Path.Combine(shipped, "games.txt"))
 			.Replace("Three", "Four").Replace("three", "four").Replace("\"GamePlatform\":13", "\"GamePlatform\":0"));
 		TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -275,6 +276,7 @@ public class ExtrasTests
 					Assert.DoesNotContain("Placeholder Game Four", show);
 					Assert.Contains("CrossPromotion - Update Completed", run.Log);
 					Assert.True(File.Exists(Path.Combine(run.DataDir, "crosspromotion", "iconsbanners", "four-banner.png")));
+					Assert.False(File.Exists(Path.Combine(run.DataDir, "crosspromotion", "iconsbanners", "four-icon.png")));
 					show = run.Show("click Close", "wait 3", "click Extras", "click CrossPromotion", "wait 3");
 					Assert.Contains("GamesArea/Placeholder Game Four/title: Placeholder Game Four", show);
 				}

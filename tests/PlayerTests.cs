@@ -130,5 +130,18 @@ public class PlayerTests
 			using (GameRun next = run.Restart())
 				Assert.Equal("Ana", Main.main.player.Name);
 		}
+		// A full disk: the write fails and leaves an emptied save.sav behind the PlayerPrefs copy.
+		using (GameRun run = new GameRun().WithPlayer("Ana"))
+		{
+			string save = Path.Combine(run.DataDir, "save.sav");
+			File.Delete(save);
+			File.CreateSymbolicLink(save, "/dev/full");
+			run.Do("click ChangePlayer", "click New", "type Bob", "click OK", "click OK");
+			Assert.Contains("Save file not written", run.Log);
+			File.Delete(save);
+			File.WriteAllText(save, "");
+			using (GameRun next = run.Restart())
+				Assert.Equal("Bob", Main.main.player.Name);
+		}
 	}
 }

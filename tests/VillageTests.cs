@@ -171,6 +171,30 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void AtLevel100FinishingTheLastGroupBringsPlayBackWithoutTheMessage()
+	{
+		using (GameRun run = Enter(p =>
+		{
+			Quiet(p);
+			p.Level = 100;
+			p.Gold = 2000;
+			p.Messages.FirstBuildingCompleted = true;
+			p.Messages.Goals.ForEach(g => g.ObjectiveCompleted = true);
+			Bought(p, Enumerable.Range(1, 19).ToArray());
+			p.Messages.Group1Ready = p.Messages.Group2Ready = p.Messages.Group3Ready = p.Messages.Group4Ready = true;
+			p.Messages.Group1Completed = p.Messages.Group2Completed = p.Messages.Group3Completed = p.Messages.Group4Completed = true;
+		}))
+		{
+			Assert.Contains("formGeisha/text: ", run.Show());
+			Assert.False(Village.instance.guiPlayVisible);
+			run.Do("click Close", "wait 1", "click buy20", "click Buy", "wait 12");
+			Assert.True(Main.main.player.Messages.Group5Completed);
+			Assert.False(Village.instance.formGeisha.isVisible());
+			Assert.True(Village.instance.guiPlayVisible);
+		}
+	}
+
+	[Fact]
 	public void GoalsTellTheirMessagePastTheThreshold_TheListShowsTheLastFourActive()
 	{
 		using (GameRun run = Enter(p => { Quiet(p); p.Level = 3; p.Messages.Goals[1].DialogDisplayed = p.Messages.Goals[1].ObjectiveCompleted = false; }))
