@@ -213,7 +213,8 @@ public class MainConfig : MonoBehaviour
         Debug.Log("Starting Loading...");
         var prefab_loading = (GameObject) Instantiate(Resources.Load("prefab_loading"));
         prefab_loading.transform.SetParent(transform);
-        prefab_loading.gameObject.SetActive(false);
+        // Stays up when its Awake resumed a pending load, which hiding it would stop.
+        if (!prefab_loading.GetComponent<Loading>().LoadingNow) prefab_loading.gameObject.SetActive(false);
         // Placed last among its siblings so it draws above the forms created before it.
         prefab_loading.transform.SetAsLastSibling();
         prefab_loading.transform.localScale = Vector3.one;
