@@ -42,7 +42,7 @@ static class Level
 	public static Board B { get { return Board.board; } }
 }
 
-// Issue 7: the match-3 board of scene1.
+// The match-3 board of scene1.
 public class BoardTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the start, from the splash to the main menu.
+// The start, from the splash to the main menu.
 public class BootTests
 {
 	[Fact]

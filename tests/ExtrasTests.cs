@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 9: extras, credits, the rate prompt, the unlock purchase, the demo popup, cross promotion and Greenlight.
+// Extras, credits, the rate prompt, the unlock purchase, the demo popup, cross promotion and Greenlight.
 public class ExtrasTests
 {
 	static bool Open(string dialog) { return GameUtils.ModalDialogs.Exists(d => d != null && d.name == dialog && d.activeSelf); }

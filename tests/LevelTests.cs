@@ -2,7 +2,7 @@ using Match3Board;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the level's moves, menu, help and results.
+// The level's moves, menu, help and results.
 public class LevelTests
 {
 	static string Dialogs(GameRun run, params string[] commands)

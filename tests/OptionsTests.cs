@@ -2,7 +2,7 @@ using I2.Loc;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the options dialog and the languages.
+// The options dialog and the languages.
 public class OptionsTests
 {
 	static SaveData Save { get { return Main.main.SaveData; } }

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Bson;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: players, game mode and the save file.
+// Players, game mode and the save file.
 public class PlayerTests
 {
 	static SaveData Save { get { return Main.main.SaveData; } }
