@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GameHost
 {
-	public static class B
+	public static class Build
 	{
 		public static GameObject Node(string name, Transform parent = null, bool active = true)
 		{

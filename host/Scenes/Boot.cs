@@ -1,7 +1,7 @@
 // Scene "loading" (the persistent Main object and the desktop splash) and the prefabs it loads by name.
 using TMPro;
 using UnityEngine;
-using static GameHost.B;
+using static GameHost.Build;
 
 namespace GameHost
 {

@@ -1,7 +1,7 @@
 // The extras: scene "credits", the additive popups "rate" and "purchase", scene "crosspromotion" and its tile prefab.
 using UnityEngine;
 using UnityEngine.UI;
-using static GameHost.B;
+using static GameHost.Build;
 
 namespace GameHost
 {

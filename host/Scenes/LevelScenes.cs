@@ -5,7 +5,7 @@ using Match3Board;
 using PathologicalGames;
 using TMPro;
 using UnityEngine;
-using static GameHost.B;
+using static GameHost.Build;
 
 namespace GameHost
 {

@@ -1,7 +1,7 @@
 // Scene "mainmenu": the menu with its player dialogs, the extras dialogs, Greenlight and the unlock panel.
 using TMPro;
 using UnityEngine;
-using static GameHost.B;
+using static GameHost.Build;
 
 namespace GameHost
 {

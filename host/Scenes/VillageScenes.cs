@@ -3,7 +3,7 @@
 // buildingN under "Buildings"; buy1..buy4 (Buy.Bt1..Bt4) unlock Katana, Shuriken, Kunai and Dragon.
 using System.Collections.Generic;
 using UnityEngine;
-using static GameHost.B;
+using static GameHost.Build;
 
 namespace GameHost
 {
