@@ -64,9 +64,9 @@ public static class GameUtils
             ModalDialogs.Add(dialog);
 
         dialog.SetActive(true);
-        var orinalpos = dialog.GetComponent<UISaveOriginalPosition>();
-        if(orinalpos!=null)
-            orinalpos.BackToOriginalPosition();
+        var originalPosition = dialog.GetComponent<UISaveOriginalPosition>();
+        if(originalPosition!=null)
+            originalPosition.BackToOriginalPosition();
         
         // This forces the slide-up branch every time, so the scale-from-click branch below never
         // runs.
@@ -84,8 +84,8 @@ public static class GameUtils
             dialog.transform.localScale = new Vector3(0, 0, 1f);
             dialog.transform.DOScale(Vector3.one, 0.35f).SetEase(Ease.OutBack);
             dialog.transform.DOMove(new Vector3(dialog.transform.position.x, dialog.transform.position.y, dialog.transform.position.z), 0.35f);
-            orinalpos.ClickPosition = Camera.main.ScreenToWorldPoint(Main.main.lastTouch);
-            dialog.transform.position = orinalpos.ClickPosition;
+            originalPosition.ClickPosition = Camera.main.ScreenToWorldPoint(Main.main.lastTouch);
+            dialog.transform.position = originalPosition.ClickPosition;
         }
         FadeInBlack(dialog);
         SoundManager.PlaySFX(SoundManager.Load("sfx-frame-show"));
@@ -131,7 +131,6 @@ public static class GameUtils
         if (blackObject != null)
             blackObject.GetComponent<Renderer>().enabled = false;
 
-        var orinalpos = dialog.GetComponent<UISaveOriginalPosition>();
         dialog.transform.DOMove(new Vector3(dialog.transform.position.x, dialog.transform.position.y-1000f, dialog.transform.position.z), 0.25f).SetEase(Ease.InCirc);
         SoundManager.PlaySFX(SoundManager.Load("sfx-frame-show"));
         // The wait is slightly longer than the 0.25 s slide, so the dialog is deactivated only

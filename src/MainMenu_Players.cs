@@ -27,7 +27,7 @@ public class MainMenu_Players : MonoBehaviour {
 	}
 
 	void Delete(tk2dUIItem obj) {
-		deleteplayertext.text = string.Format(I2.Loc.LocalizationManager.GetTermTranslation("areyousuredeleteplayer"), ((tk2dUIToggleButton)listPlayers.SelectedToggleButton).GetComponent<TextMeshPro>().text);
+		deleteplayertext.text = string.Format(I2.Loc.LocalizationManager.GetTermTranslation("areyousuredeleteplayer"), listPlayers.SelectedToggleButton.GetComponent<TextMeshPro>().text);
 		GameUtils.ShowDialog(dialogDeletePlayer);
 	}
 
@@ -41,25 +41,25 @@ public class MainMenu_Players : MonoBehaviour {
 	/// throws.
 	/// </summary>
 	public void UpdatePlayerList() {
-		var x = 1;
+		var slotNumber = 1;
 		var selected = 0;
 
 		foreach (var player in Main.main.SaveData.playerList) {
-			var t = gameObject.transform.Find("Player" + x);
-			if (t) {
-				t.GetComponent<TextMeshPro>().text = player.Name;
+			var slot = gameObject.transform.Find("Player" + slotNumber);
+			if (slot) {
+				slot.GetComponent<TextMeshPro>().text = player.Name;
 				if (Main.main.player != null && player.Name == Main.main.player.Name)
-					selected = x - 1;
+					selected = slotNumber - 1;
 
-				t.gameObject.GetComponent<Renderer>().enabled = true;
-				t.gameObject.GetComponent<Collider>().enabled = true;
-				x++;
+				slot.gameObject.GetComponent<Renderer>().enabled = true;
+				slot.gameObject.GetComponent<Collider>().enabled = true;
+				slotNumber++;
 			}
 		}
 
-		for (; x <= 4; x++) {
-			gameObject.transform.Find("Player" + x).transform.gameObject.GetComponent<Renderer>().enabled = false;
-			gameObject.transform.Find("Player" + x).transform.gameObject.GetComponent<Collider>().enabled = false;
+		for (; slotNumber <= 4; slotNumber++) {
+			gameObject.transform.Find("Player" + slotNumber).transform.gameObject.GetComponent<Renderer>().enabled = false;
+			gameObject.transform.Find("Player" + slotNumber).transform.gameObject.GetComponent<Collider>().enabled = false;
 		}
 		listPlayers.SelectedIndex = selected;
 	}

@@ -39,7 +39,7 @@ public class Shuffle : MonoBehaviour {
                 SoundManager.PlaySFX(SoundManager.Load("sfx-shuffle-ready"));
             }
         }
-        ProgreesBar.Value = (float)ShuffleTime / (float)ShuffleTimeToUnlock;
+        ProgreesBar.Value = ShuffleTime / ShuffleTimeToUnlock;
         HaloSprite.transform.localPosition = new Vector3(-123 + (ProgreesBar.clippedSpriteBar.ClipRect.width * 245), HaloSprite.transform.localPosition.y,
             HaloSprite.transform.localPosition.z);
         bool ActiveBefore = btShuffle.Enabled;

@@ -26,7 +26,7 @@ public class formGameMode : MonoBehaviour {
     public void GameModeChange()
     {
         if (Main.main.player != null)
-            Main.main.player.GameMode = (GameMode)(GameModeGroup.SelectedIndex == 0 ? 1 : 0);
+            Main.main.player.GameMode = GameModeGroup.SelectedIndex == 0 ? GameMode.gmChallenge : GameMode.gmRelaxed;
     }
 
     public void Ok()
