@@ -65,10 +65,10 @@ public class GameSave : MonoBehaviour
         
         if (System.IO.File.Exists(System.IO.Path.Combine(SaveFolder(), "save.dat")))
         {
-            using (var fs3 = new FileStream(System.IO.Path.Combine(SaveFolder(), "save.dat"), FileMode.Open))
+            using (var fs = new FileStream(System.IO.Path.Combine(SaveFolder(), "save.dat"), FileMode.Open))
             {
                 JsonSerializer serializer = new JsonSerializer();
-                BsonReader reader = new BsonReader(fs3);
+                BsonReader reader = new BsonReader(fs);
                 serializer.Populate(reader, SaveData);
             }
 

@@ -94,13 +94,13 @@ public class Loading : MonoBehaviour
         AsyncOperation async = Application.LoadLevelAsync(_name);
         async.allowSceneActivation = false;
 
-        float f = 0f;
-        // f climbs 0.01 per 0.01 s tick while it trails async.progress, so even an instant load
+        float fakeProgress = 0f;
+        // fakeProgress climbs 0.01 per 0.01 s tick while it trails async.progress, so even an instant load
         // takes about 90 ticks, roughly 0.9 s after the initial 1 s wait.
-        while (f < 0.9f) {
-            if (f < async.progress)
+        while (fakeProgress < 0.9f) {
+            if (fakeProgress < async.progress)
             {
-                f += 0.010f;
+                fakeProgress += 0.010f;
             }
             yield return new WaitForSeconds(0.01f);
         }

@@ -263,22 +263,22 @@ public class Main : MonoBehaviour
     {
         yield return new WaitForSeconds(0.2f);
 
-        ChangeGameRosolution();
+        ChangeGameResolution();
 
         yield return new WaitForSeconds(0.5f);
 
-        ChangeGameRosolution();
+        ChangeGameResolution();
 
         yield return new WaitForSeconds(1f);
 
-        ChangeGameRosolution();
+        ChangeGameResolution();
 
         if (!main.SaveData.FullScreen)
             Screen.fullScreen = false;
     }
 
     public bool NeedChangeResolution = false;
-    private void ChangeGameRosolution()
+    private void ChangeGameResolution()
     {
         if (!main.SaveData.FullScreen)
         {

@@ -24,10 +24,10 @@ public class ScoreEffect : MonoBehaviour {
 	/// statistics, where it is truncated to int.
 	/// </summary>
 	public static void Spawn (float _score, Vector3 _position){
-		ScoreEffect _tokenAuxiliar = PoolManager.Pools["BoardItems"].Spawn("prefab_score",_position,Quaternion.identity).GetComponent< ScoreEffect>();
-		_tokenAuxiliar.Animate(_score);
+		ScoreEffect effect = PoolManager.Pools["BoardItems"].Spawn("prefab_score",_position,Quaternion.identity).GetComponent< ScoreEffect>();
+		effect.Animate(_score);
 		// Sorting order 10 keeps the text drawn over the board items.
-		_tokenAuxiliar.label.gameObject.GetComponent<Renderer>().sortingOrder = 10;
+		effect.label.gameObject.GetComponent<Renderer>().sortingOrder = 10;
 		Main.main.SaveData.player.Score+=_score;
 		Match3Board.Board.board.Statistics.Score+=(int)_score;
 	}
@@ -44,7 +44,7 @@ public class ScoreEffect : MonoBehaviour {
 		
 		
 	}
-	private void Some(){	
+	private void Despawn(){	
 		PoolManager.Pools["BoardItems"].Despawn(this.transform);
 	}
 }

@@ -123,16 +123,16 @@ public class SpriteFadeInOut : MonoBehaviour
 		}
     }
 
-    public void FadeOut(Action goToMenu)
+    public void FadeOut(Action callback)
     {
-        OnFadeOut = goToMenu;
+        OnFadeOut = callback;
         FadeOut();
     }
 
 
-    public void FadeIn(Action goToMenu)
+    public void FadeIn(Action callback)
     {
-        OnFadeIn = goToMenu;
+        OnFadeIn = callback;
         FadeIn();
     }
 }

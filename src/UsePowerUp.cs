@@ -53,7 +53,7 @@ public class UsePowerUp : MonoBehaviour
             return;
 
         var paraOPoder = false;
-        var poderZero = PoderSelecionado.PowerUp.PowerType;
+        var selectedPowerType = PoderSelecionado.PowerUp.PowerType;
 
         if (Token.TokenFocoPoder != null)
         {
@@ -63,7 +63,7 @@ public class UsePowerUp : MonoBehaviour
         }
         // The katana keeps its position after firing because UsaKatana moves it itself and puts it
         // back when done.
-        if (!paraOPoder || (poderZero != PowerType.Katana))
+        if (!paraOPoder || (selectedPowerType != PowerType.Katana))
             gameObject.transform.localPosition = OriginalPosition;
 
         PoderSelecionado = null;

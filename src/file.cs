@@ -64,13 +64,13 @@ public class MainConfig : MonoBehaviour
         if (ShowBuildVersion)
         {
             // Smoothed frame time converted from seconds to milliseconds for display.
-            var num = deltaTime*1000.0f;
+            var frameMs = deltaTime*1000.0f;
             // Frames per second is the reciprocal of the smoothed frame time. At 0.016 s this is
             // 62.5. Before Update has run once, deltaTime is still 0, so this gives infinity.
-            var num2 = 1.0f/deltaTime;
+            var fps = 1.0f/deltaTime;
             BuildVersion.text = string.Format("{0} FPS:{1} \n ScreenOrientation: {2} Acelleration: {3} ",
                 BuildVersionText,
-                string.Format("{0:0.0} ms ({1:0.} fps)", num, num2),
+                string.Format("{0:0.0} ms ({1:0.} fps)", frameMs, fps),
                 Input.deviceOrientation,
                 Input.acceleration);
         }
@@ -275,8 +275,8 @@ public class MainConfig : MonoBehaviour
             {
                 var file = Path.Combine(SaveFolder, "save.dat");
                 Debug.Log("Save File = " + file);
-                var bytes2 = File.ReadAllBytes(file);
-                using (var stream = new MemoryStream(bytes2))
+                var bytes = File.ReadAllBytes(file);
+                using (var stream = new MemoryStream(bytes))
                 {
                    var serializer = new JsonSerializer();
                     var bsonreader = new BsonReader(stream);
@@ -333,8 +333,8 @@ public class MainConfig : MonoBehaviour
         // an existing save.
         if (Main.main.SaveData.playerList.Count > 0)
         {
-			var stopWatch1 = new Stopwatch();
-            stopWatch1.Start();
+			var stopwatch = new Stopwatch();
+            stopwatch.Start();
 
             var jsonData = JsonUtility.ToJson(Main.main.SaveData);
 
@@ -354,8 +354,8 @@ public class MainConfig : MonoBehaviour
                 Debug.LogError("Save file not written: " + e.Message);
                 PlayerPrefs.SetString("SaveGame", jsonData);
             }
-			stopWatch1.Stop();
-           Debug.Log("Time taken Save Dat: " + stopWatch1.Elapsed);
+			stopwatch.Stop();
+           Debug.Log("Time taken Save Dat: " + stopwatch.Elapsed);
            
         }
     }
@@ -895,13 +895,13 @@ public class PlayerMessages
 
     public List<PlayerGoals> ActiveGoals()
     {
-        var List = new List<PlayerGoals>();
+        var activeGoals = new List<PlayerGoals>();
         // Assumes at least 20 goals and reads exactly the first 20. CreateGoals builds exactly 20.
         // A shorter list throws, and extra entries are ignored.
         for (var i = 0; i < 20; i++)
             if (Goals[i].Active())
-                List.Add(Goals[i]);
-        return List;
+                activeGoals.Add(Goals[i]);
+        return activeGoals;
     }
 
     public void CheckGoals()

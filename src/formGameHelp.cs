@@ -10,7 +10,7 @@ public class formGameHelp : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        ShowActivePagew();
+        ShowActivePage();
     }
 
     public void OnEnable()
@@ -18,7 +18,7 @@ public class formGameHelp : MonoBehaviour {
         labelVersion.text = string.Format(I2.Loc.LocalizationManager.GetTermTranslation("version"), Main.GameVersion);
     }
 
-    void ShowActivePagew()
+    void ShowActivePage()
     {
 
         foreach (GameObject p in Pages)
@@ -43,7 +43,7 @@ public class formGameHelp : MonoBehaviour {
         if (ActivePage <= 0)
             ActivePage = 0;
 
-        ShowActivePagew();
+        ShowActivePage();
     }
 
     public void Next()
@@ -52,7 +52,7 @@ public class formGameHelp : MonoBehaviour {
         if (ActivePage >= (Pages.Length - 1))
             ActivePage = (Pages.Length - 1);
 
-        ShowActivePagew();
+        ShowActivePage();
     }
 
     public void Close()

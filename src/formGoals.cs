@@ -17,7 +17,7 @@ public class formGoals : MonoBehaviour {
 
     void OnEnable()
     {
-        List<PlayerGoals> list = Main.main.player.Messages.ActiveGoals();
+        List<PlayerGoals> activeGoals = Main.main.player.Messages.ActiveGoals();
 
         // Goals are stacked 80 units apart going down from y = 84.
         int pos = 84;
@@ -30,15 +30,15 @@ public class formGoals : MonoBehaviour {
 
         // Shows at most the last four active goals, newest first; with fewer goals, the i >= 0
         // check skips the negative indexes.
-        for (int i = (list.Count - 1); i >=  list.Count - 4; i--)
+        for (int i = (activeGoals.Count - 1); i >=  activeGoals.Count - 4; i--)
         {
             if (i >= 0)
             {
-                PlayerGoals goal = list[i];
-                Goal o = ((GameObject)Instantiate(Resources.Load("VillageGoal"))).GetComponent<Goal>();
-                o.gameObject.transform.parent = Goals.transform;
-                o.gameObject.transform.localPosition = new Vector3(-218, pos, 0);
-                o.Configure(goal);
+                PlayerGoals goal = activeGoals[i];
+                Goal goalRow = ((GameObject)Instantiate(Resources.Load("VillageGoal"))).GetComponent<Goal>();
+                goalRow.gameObject.transform.parent = Goals.transform;
+                goalRow.gameObject.transform.localPosition = new Vector3(-218, pos, 0);
+                goalRow.Configure(goal);
                 pos -= 80 ;
             }
         }

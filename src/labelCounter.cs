@@ -32,13 +32,13 @@ public class labelCounter : MonoBehaviour
         }
     }
 
-    private void updatelabel(float _value)
+    private void updatelabel(float shownValue)
     {
         // With an empty format the value is rounded up, so 4.2 shows as 5.
         if (StringFormat != string.Empty)
-            label.text = string.Format(StringFormat, _value);
+            label.text = string.Format(StringFormat, shownValue);
         else
-            label.text = Mathf.CeilToInt(_value).ToString();
+            label.text = Mathf.CeilToInt(shownValue).ToString();
     }
 
     // Use this for initialization
