@@ -1152,13 +1152,13 @@ namespace Match3Board
             return false;
         }
 
-        private bool TemAlgoLivraParaMover(Token boardTokenInColunaLinha)
+        private bool TemAlgoLivraParaMover(Token token)
         {
             // The first operand uses Unity's bool conversion on the Token, so both null and
             // destroyed tokens count as not movable.
-            return boardTokenInColunaLinha &&
-                   boardTokenInColunaLinha.Info.PodeCair &&
-                   boardTokenInColunaLinha.PresoPattern == string.Empty;
+            return token &&
+                   token.Info.PodeCair &&
+                   token.PresoPattern == string.Empty;
         }
 
         public void FadeIn()

@@ -134,14 +134,14 @@ namespace Match3Board
 				var tabs = Board.board.Tabs;
 				
 				
-				var x = tabs.GetLength(0);
-				var y = tabs.GetLength(1);
+				var columns = tabs.GetLength(0);
+				var rows = tabs.GetLength(1);
 				
-				for (int col = 0; col < x; col++)
+				for (int col = 0; col < columns; col++)
 				{
-					for (int Row = 0; Row < y; Row++)
+					for (int row = 0; row < rows; row++)
 					{
-						tab = tabs[col,Row];
+						tab = tabs[col,row];
 
 						if(tab.Wood && tab.Visible)
 							totalWoods++;

@@ -337,8 +337,8 @@ namespace Match3Board
         {
             // The pooled token attaches itself to this cell through Init. This method does not set
             // Token directly.
-            GameObject Spawner = PoolManager.Pools["BoardItems"].Spawn("Token").gameObject;
-            Spawner.GetComponent<Token>().Init(this, FadeIn,_tipo);
+            GameObject tokenObject = PoolManager.Pools["BoardItems"].Spawn("Token").gameObject;
+            tokenObject.GetComponent<Token>().Init(this, FadeIn,_tipo);
         }
 
         public void Init(Board _board, bool _visible, int _coluna, int _linha, bool _emptyatstart, int _goldtile, bool _wood, int _metaltile,bool _noSpawn, string _token, string _pressopattern)

@@ -47,14 +47,14 @@ namespace Match3Board
             // Only the gold tile objective makes every board cell glow as a hint.
             if (taskSprite.CurrentSprite.name == "gold_tile")
             {
-                var _board = Board.board.Tabs;
-                var length = _board.GetLength(0);
-                var height = _board.GetLength(1);
+                var tabs = Board.board.Tabs;
+                var length = tabs.GetLength(0);
+                var height = tabs.GetLength(1);
 
                 for (var x=0; x<length; x++)
                 for (var y = 0; y < height; y++)
                 {
-                    BoardTab cell = _board[x, y];
+                    BoardTab cell = tabs[x, y];
                     cell.GlowGoldTile();
                 }
             }
@@ -84,7 +84,7 @@ namespace Match3Board
             // which then keeps the halo off and the bar in its completed look.
             emptySprite.gameObject.SetActive(Objective == null || !HaloSprite.gameObject.activeSelf);
 
-            if (emptySprite.gameObject.gameObject.activeSelf)
+            if (emptySprite.gameObject.activeSelf)
             {
                 HaloSprite.gameObject.SetActive(false);
                 ProgreesBar.gameObject.GetComponent<tk2dClippedSprite>().SetSprite("task_progress_completed");

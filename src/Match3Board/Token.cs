@@ -236,26 +236,26 @@ namespace Match3Board {
 		/// fall is picked.
 		/// </summary>
 		public static Token RandomToken() {
-			var list = new List<Token>();
+			var candidates = new List<Token>();
 			for(int i = TokenList.Count-1; i >= 0; --i) {
 				var teste = TokenList[i];
 				if(teste == null){
 					TokenList.RemoveAt(i);
 				}else if(teste.PodeCair()) {
-					list.Add(teste);
+					candidates.Add(teste);
 				}
 			}
 
-			var list2 = new List<Token>();
-			foreach(var t in list) {
+			var onFloorTiles = new List<Token>();
+			foreach(var t in candidates) {
 				if(t.Anexasdoem.Wood || t.Anexasdoem.MetalTile>0 || t.Anexasdoem.GoldTile>0) {
-					list2.Add(t);
+					onFloorTiles.Add(t);
 				}
 			}
-			if(list2.Count>0) {
-				return list2[Random.Range(0, list2.Count)];
+			if(onFloorTiles.Count>0) {
+				return onFloorTiles[Random.Range(0, onFloorTiles.Count)];
 			}else{
-				return list[Random.Range(0, list.Count)];
+				return candidates[Random.Range(0, candidates.Count)];
 			}
 		}
 
@@ -443,24 +443,24 @@ namespace Match3Board {
 			
 			_TokenSelecionados.Add (this);
 
-			var b = Board.board.BoardTokenInColunaLinha (Anexasdoem.Coluna - 1, Anexasdoem.Linha);
-			if (b != null && b.PodeCombinar() && !DOTween.IsTweening(b.transform) && b.spriteId == spriteId)
-				b.SelecionaVizinhos (ref _TokenSelecionados);
+			var vizinho = Board.board.BoardTokenInColunaLinha (Anexasdoem.Coluna - 1, Anexasdoem.Linha);
+			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
+				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			b = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna+1, Anexasdoem.Linha);
-			if (b != null && b.PodeCombinar() && !DOTween.IsTweening(b.transform) && b.spriteId == spriteId)
-				b.SelecionaVizinhos (ref _TokenSelecionados);
+			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna+1, Anexasdoem.Linha);
+			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
+				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			b = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha-1);
-			if (b != null && b.PodeCombinar() && !DOTween.IsTweening(b.transform) && b.spriteId == spriteId)
-				b.SelecionaVizinhos (ref _TokenSelecionados);
+			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha-1);
+			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
+				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			b = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha+1);
-			if (b != null && b.PodeCombinar() && !DOTween.IsTweening(b.transform) && b.spriteId == spriteId)
-				b.SelecionaVizinhos (ref _TokenSelecionados);
+			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha+1);
+			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
+				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 		}
 		/// <summary>
 		/// Both links are cleared first. Assigning directly would let the second setter clear the
@@ -639,9 +639,7 @@ namespace Match3Board {
 		/// match.
 		/// </summary>
 		public bool PodeCombinar() {
-			bool retornar = PodeFocar (false);
-			
-			return retornar;
+			return PodeFocar (false);
 		}
 		
 		public bool PodeFocar(bool _ChecagemCompleta = true) {
@@ -795,9 +793,7 @@ namespace Match3Board {
 							// A piece below its tab rises at a fixed 300 units per second. It is
 							// held at 30 units above the tab until the next frame moves it down.
 							_transform.Translate(0, Time.deltaTime * 300f, 0);
-							Vector3 transform = _transform.position;
-
-							if (transform.y > Anexasdoem.cachedTrasnform.position.y + 30f) {
+							if (_transform.position.y > Anexasdoem.cachedTrasnform.position.y + 30f) {
 
 								_transform.position = new Vector3(_transform.position.x, Anexasdoem.cachedTrasnform.position.y + 30f, _transform.position.z);
 							}
@@ -893,7 +889,7 @@ namespace Match3Board {
 			// that time.
 			if(_tipo == TipoToken.Bomb) {
 				gameObject.transform.localScale = new Vector3(0f,0f,1f);
-				gameObject.transform.DOScale(Vector3.zero+Vector3.one,0.5f).SetEase(Ease.OutBounce);
+				gameObject.transform.DOScale(Vector3.one,0.5f).SetEase(Ease.OutBounce);
 				TweenTickCount = 0.5f;
 			}
 		}
@@ -925,14 +921,14 @@ namespace Match3Board {
 		public void FazCombinacao() {
 
 			Board.board.ParadoTickCount = 0f;
-			List<Token> retornar = new List<Token>();
+			List<Token> grupo = new List<Token>();
 			
-			retornar.Add (this);
+			grupo.Add (this);
 			
 			foreach (Token combinador in CombinandoCom) {
-				foreach (Token ombem in combinador.CombinandoCom) {
-					if (retornar.Contains(ombem) == false) {
-						retornar.Add (ombem);
+				foreach (Token combinado in combinador.CombinandoCom) {
+					if (grupo.Contains(combinado) == false) {
+						grupo.Add (combinado);
 					}
 				}
 			}
@@ -942,13 +938,13 @@ namespace Match3Board {
 			CombinandoCom.Clear();
 
 			Main.main.SaveData.Statistics.TotalMatchs++;
-			Main.main.SaveData.Statistics.TotalTokens += retornar.Count;
+			Main.main.SaveData.Statistics.TotalTokens += grupo.Count;
 
-			if (retornar.Count >= 5 && !TemBomba(retornar) && !TemPreso(retornar)) {
+			if (grupo.Count >= 5 && !TemBomba(grupo) && !TemPreso(grupo)) {
                 // The target is the piece that stopped moving most recently. The other pieces fly
                 // into it, and it spawns the bomb when it despawns.
-                Token kamikaze = TokenAcabouMover(retornar);
-				foreach (Token combinador in retornar) {
+                Token kamikaze = TokenAcabouMover(grupo);
+				foreach (Token combinador in grupo) {
 					if (combinador.Blocked == false) {
 						combinador.CombinandoCom.Clear();
 						combinador.CombinandoComLinha.Clear();
@@ -970,19 +966,19 @@ namespace Match3Board {
 				}
 				kamikaze.SpawnAoMorrer = "bomb";
                 kamikaze.transform.DOMove(kamikaze.transform.position.Translate(0,0,-10), 1f, false).SetEase(Ease.InBack).OnComplete(kamikaze.Despawn);
-                ((PoolManager.Pools["BoardItems"].Spawn("prefab_bombcreate", kamikaze.transform.position, Quaternion.identity)) as Transform).GetComponent<ParticleSystem>().Play();
+                PoolManager.Pools["BoardItems"].Spawn("prefab_bombcreate", kamikaze.transform.position, Quaternion.identity).GetComponent<ParticleSystem>().Play();
                 Transform _particle = PoolManager.Pools["BoardItems"].Spawn("prefab_bombcreate", kamikaze.transform.position, Quaternion.identity);
                 _particle.GetComponent<ParticleSystem>().Play();
 				SoundManager.PlaySFX("sfx_generate_bomb", false, 1f);
 				SoundManager.PlaySFX("sfx-bonus-powerup-create");
 			} else {
-				Token kamikaze = TokenAcabouMover(retornar);
+				Token kamikaze = TokenAcabouMover(grupo);
 
 				// The score is (1 + size) times ScorePorToken. A match of three gives four times
 				// the base score.
-				ScoreEffect.Spawn((1+retornar.Count) * Main.main.ScorePorToken, kamikaze.transform.position);
+				ScoreEffect.Spawn((1+grupo.Count) * Main.main.ScorePorToken, kamikaze.transform.position);
 
-				foreach (Token combinador in retornar) {
+				foreach (Token combinador in grupo) {
 					combinador.KillMatch();
 					combinador.CombinandoCom.Clear();
 					combinador.CombinandoComLinha.Clear();
