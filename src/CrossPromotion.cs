@@ -88,26 +88,26 @@ public class crosspromotion : MonoBehaviour
             string iconsFolder = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners");
             foreach (var item in GamesUpdate.Games)
             {
-                string imageName = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners/" + item.AvatarImageName +".png");
+                string imagePath = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners/" + item.AvatarImageName +".png");
                 // Images are downloaded only once, and only when the name resolves to a path
                 // inside the iconsbanners folder; a failed download is not kept, so it is tried
                 // again on the next update.
-                if (IsInsideFolder(imageName, iconsFolder) && !File.Exists(imageName))
+                if (IsInsideFolder(imagePath, iconsFolder) && !File.Exists(imagePath))
                 {
                     Debug.Log("Downloading - " + UpdateUrl + "/iconsbanners/" + item.AvatarImageName + ".png");
                     var imageDownload = new WWW(UpdateUrl + "/iconsbanners/" + item.AvatarImageName + ".png");
                     yield return imageDownload;
-                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imageName, imageDownload.bytes);
+                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imagePath, imageDownload.bytes);
                     imageDownload.Dispose();
                 }
 
-                imageName = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners/" + item.BannerImageName + ".png");
-                if (IsInsideFolder(imageName, iconsFolder) && !File.Exists(imageName))
+                imagePath = Path.Combine(Application.persistentDataPath, "crosspromotion/iconsbanners/" + item.BannerImageName + ".png");
+                if (IsInsideFolder(imagePath, iconsFolder) && !File.Exists(imagePath))
                 {
                     Debug.Log("Downloading - " + UpdateUrl + "/iconsbanners/" + item.BannerImageName + ".png");
                     var imageDownload = new WWW(UpdateUrl + "/iconsbanners/" + item.BannerImageName + ".png");
                     yield return imageDownload;
-                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imageName, imageDownload.bytes);
+                    if (string.IsNullOrEmpty(imageDownload.error)) File.WriteAllBytes(imagePath, imageDownload.bytes);
                     imageDownload.Dispose();
                 }
             }

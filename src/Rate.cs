@@ -24,10 +24,10 @@ public class Rate : MonoBehaviour {
 
     public void Close()
     {
-        Black.FadeOut(Some);
+        Black.FadeOut(ZoomOut);
     }
 
-    void Some()
+    void ZoomOut()
     {
         LeanTween.scale(gameObject, new Vector3(0, 0, 0), 1f).setEase(LeanTweenType.easeInBack).setOnComplete(Die);
     }

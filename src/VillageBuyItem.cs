@@ -52,7 +52,7 @@ public class VillageBuyItem : MonoBehaviour {
                 if (Main.main.player.Gold >= GoldNeeded) {
                     btOff.SetActive(false);
                     btOn.SetActive(true);
-                    var unlockPs = (GameObject.Instantiate(Village.instance.UnlockParticleSystem) as GameObject).GetComponent<ParticleSystem>();
+                    var unlockPs = GameObject.Instantiate(Village.instance.UnlockParticleSystem).GetComponent<ParticleSystem>();
                     unlockPs.transform.GetComponent<Renderer>().sortingLayerName = "Interface";
                     unlockPs.transform.position = new Vector3(transform.position.x, transform.position.y, -20);
                     unlockPs.Play();

@@ -88,17 +88,17 @@ public class VillageGroup : MonoBehaviour {
             {
                 // Total cost of the buildings still unbought, e.g. 300 and 500 left gives 800; the
                 // message fires only when the player holds all of it.
-                int CurrentGold = 0;
+                int remainingCost = 0;
                 foreach (VillageBuyItem btn in Buttons)
                 {
                     if (!btn.Comprado)
                     {
-                        CurrentGold += btn.GoldNeeded;
+                        remainingCost += btn.GoldNeeded;
                     }
                 }
 
 
-                if (CurrentGold <= Main.main.player.Gold)
+                if (remainingCost <= Main.main.player.Gold)
                 {
                     switch (Group)
                     {

@@ -15,11 +15,11 @@ public class VillageSave  {
     /// </summary>
     public void Loaded()
     {
-        foreach (Transform a in Village.instance.Buildings)
+        foreach (Transform building in Village.instance.Buildings)
         {
-            if (a.name == Objeto)
+            if (building.name == Objeto)
             {
-                a.gameObject.SetActive(Visible);
+                building.gameObject.SetActive(Visible);
                 break;
             }
         }

@@ -60,13 +60,12 @@ public class crosspromotion_avatar : MonoBehaviour
         WWW localFile = new WWW(finalPath);
         yield return localFile;
 
-        Texture tx = localFile.texture;
+        Texture2D tx = localFile.texture;
 
         // The prefab's icon is only replaced when a texture came back.
         if (tx != null)
         {
-            Sprite sp = Sprite.Create(tx as Texture2D, new Rect(0, 0, tx.width, tx.height), Vector2.zero);
-            GameImage.sprite = sp;
+            GameImage.sprite = Sprite.Create(tx, new Rect(0, 0, tx.width, tx.height), Vector2.zero);
         }
     }
 
@@ -87,9 +86,8 @@ public class crosspromotion_avatar : MonoBehaviour
         WWW localFile = new WWW(finalPath);
         yield return localFile;
 
-        Texture tx = localFile.texture;
-        Sprite sp = Sprite.Create(tx as Texture2D, new Rect(0, 0, tx.width, tx.height), Vector2.zero);
-        BannerSprite = sp;
+        Texture2D tx = localFile.texture;
+        BannerSprite = Sprite.Create(tx, new Rect(0, 0, tx.width, tx.height), Vector2.zero);
 
         // The first tile whose banner finishes loading while no avatar is current becomes the
         // shown game. It sets the banner and fades it in.

@@ -126,24 +126,24 @@ public class crosspromotion_games : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string file = Path.Combine(Application.streamingAssetsPath, "crosspromotion/") + "games.txt";
-        string file2 = Path.Combine(Application.persistentDataPath, "crosspromotion/games.txt");
+        string bundledGamesList = Path.Combine(Application.streamingAssetsPath, "crosspromotion/") + "games.txt";
+        string downloadedGamesList = Path.Combine(Application.persistentDataPath, "crosspromotion/games.txt");
 
         // A downloaded list in persistentDataPath is used only when CrossUpdated is 1. Otherwise
         // the StreamingAssets copy is used. When neither exists, the screen goes straight to the
         // main menu.
-        if (PlayerPrefs.GetInt("CrossUpdated", 0) == 1 && File.Exists(file2))
+        if (PlayerPrefs.GetInt("CrossUpdated", 0) == 1 && File.Exists(downloadedGamesList))
         {
-            Folder = Path.GetDirectoryName(file2);
+            Folder = Path.GetDirectoryName(downloadedGamesList);
             CrossFromGameNotInternet = false;
-            StartCoroutine(LoadGames(file2));
+            StartCoroutine(LoadGames(downloadedGamesList));
         }
-        else if (File.Exists(file) || file.Contains("://") || file.Contains("jar:"))
+        else if (File.Exists(bundledGamesList) || bundledGamesList.Contains("://") || bundledGamesList.Contains("jar:"))
         {
-            IsRunningOnMobile = (file.Contains("://") || file.Contains("jar:"));
+            IsRunningOnMobile = (bundledGamesList.Contains("://") || bundledGamesList.Contains("jar:"));
             CrossFromGameNotInternet = true;
-            Folder = Path.GetDirectoryName(file);
-            StartCoroutine(LoadGames(file));
+            Folder = Path.GetDirectoryName(bundledGamesList);
+            StartCoroutine(LoadGames(bundledGamesList));
         }
         else Loading.instance.LoadLevel("mainmenu");
     }

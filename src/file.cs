@@ -666,12 +666,12 @@ public class MoreGames : MonoBehaviour
         // while held. Closing runs fade out, then shrink, then destroy.
         if (!Closing)
         {
-            Black.FadeOut(Some);
+            Black.FadeOut(ZoomOut);
             Closing = true;
         }
     }
 
-    private void Some()
+    private void ZoomOut()
     {
         LeanTween.scale(gameObject, new Vector3(0, 0, 0), 1f).setEase(LeanTweenType.easeInBack).setOnComplete(Die);
     }

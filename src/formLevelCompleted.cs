@@ -81,16 +81,16 @@ public class formLevelCompleted : MonoBehaviour {
 
         yield return new WaitForSeconds(0.5f);
 
-        float Movements = 0f;
+        float movementsProgress = 0f;
         // Counts up over about one second; the last frame shows the exact value instead of the
         // rounded one.
-        while (Movements < 1)
+        while (movementsProgress < 1)
         {
-            Movements = Mathf.Clamp(Movements + (Time.deltaTime), 0f, 1f);
-            if (Movements < 1)
-                lbMovements.text = Mathf.RoundToInt(1 * Board.board.Statistics.Movements * Movements).ToString();
+            movementsProgress = Mathf.Clamp(movementsProgress + (Time.deltaTime), 0f, 1f);
+            if (movementsProgress < 1)
+                lbMovements.text = Mathf.RoundToInt(Board.board.Statistics.Movements * movementsProgress).ToString();
             else
-                lbMovements.text = (1 * Board.board.Statistics.Movements).ToString();
+                lbMovements.text = Board.board.Statistics.Movements.ToString();
             SoundManager.PlayCappedSFX(SoundManager.Load("sfx-results-number-increase"), "number", float.MaxValue, float.MaxValue, default(Vector3));
             yield return null;
         }
@@ -101,12 +101,12 @@ public class formLevelCompleted : MonoBehaviour {
         // instead.
         if (Main.main.player.GameMode == GameMode.gmChallenge)
         {
-            float MovementsRemain = 0f;
-            while (MovementsRemain < 1)
+            float movementsRemainProgress = 0f;
+            while (movementsRemainProgress < 1)
             {
-                MovementsRemain = Mathf.Clamp(MovementsRemain + (Time.deltaTime), 0f, 1f);
-                if (MovementsRemain < 1)
-                    lbMovementsRemain.text = Mathf.RoundToInt((Board.board.Info.TotalMovimentos - Board.board.Statistics.Movements) * MovementsRemain).ToString();
+                movementsRemainProgress = Mathf.Clamp(movementsRemainProgress + (Time.deltaTime), 0f, 1f);
+                if (movementsRemainProgress < 1)
+                    lbMovementsRemain.text = Mathf.RoundToInt((Board.board.Info.TotalMovimentos - Board.board.Statistics.Movements) * movementsRemainProgress).ToString();
                 else
                     lbMovementsRemain.text = (Board.board.Info.TotalMovimentos - Board.board.Statistics.Movements).ToString();
                 SoundManager.PlayCappedSFX(SoundManager.Load("sfx-results-number-increase"), "number", float.MaxValue, float.MaxValue, default(Vector3));
@@ -124,12 +124,12 @@ public class formLevelCompleted : MonoBehaviour {
         // A score of zero skips the count-up and leaves the label at "0".
         if (Board.board.Statistics.Score > 0)
         {
-            float Score = 0f;
-            while (Score < 1)
+            float scoreProgress = 0f;
+            while (scoreProgress < 1)
             {
-                Score = Mathf.Clamp(Score + (Time.deltaTime), 0f, 1f);
-                if (Score < 1)
-                    lbScore.text = Mathf.RoundToInt(Board.board.Statistics.Score * Score).ToString();
+                scoreProgress = Mathf.Clamp(scoreProgress + (Time.deltaTime), 0f, 1f);
+                if (scoreProgress < 1)
+                    lbScore.text = Mathf.RoundToInt(Board.board.Statistics.Score * scoreProgress).ToString();
                 else
                     lbScore.text = Board.board.Statistics.Score.ToString();
                 SoundManager.PlayCappedSFX(SoundManager.Load("sfx-results-number-increase"), "number", float.MaxValue, float.MaxValue, default(Vector3));
@@ -139,16 +139,16 @@ public class formLevelCompleted : MonoBehaviour {
 
 
 
-        float Gold = 0f;
-        while (Gold < 1)
+        float goldProgress = 0f;
+        while (goldProgress < 1)
         {
             // Dividing deltaTime by 2 makes the gold count run for about two seconds.
-            Gold = Mathf.Clamp(Gold + (Time.deltaTime / 2f), 0f, 1f);
-            if (Gold < 1)
+            goldProgress = Mathf.Clamp(goldProgress + (Time.deltaTime / 2f), 0f, 1f);
+            if (goldProgress < 1)
             {
-                lbGoldTile.text = Mathf.RoundToInt(Board.board.Objectives.GoldTile.Needed * Gold).ToString();
+                lbGoldTile.text = Mathf.RoundToInt(Board.board.Objectives.GoldTile.Needed * goldProgress).ToString();
                 // Each gold tile is worth 50 gold, e.g. 6 tiles give 300.
-                lbTotalGold.text = Mathf.RoundToInt((Board.board.Objectives.GoldTile.Needed * 50) * Gold).ToString();
+                lbTotalGold.text = Mathf.RoundToInt((Board.board.Objectives.GoldTile.Needed * 50) * goldProgress).ToString();
             }
             else
             {

@@ -15,18 +15,18 @@ public class formSelectLevel : MonoBehaviour
     {
         var x = -370;
         var y = 94;
-        var zz = 0;
+        var slotInPage = 0;
 
         // Lays out 100 buttons in two rows: y alternates 94 / -128 and x steps by 190 after each
         // pair, so ten buttons fill five columns (x -370 to 390) before x resets. Example: level 3
         // sits at (-180, 94), level 11 back at (-370, 94).
         for (var i = 1; i <= 100; i++)
         {
-            zz++;
-            if (zz > 10)
+            slotInPage++;
+            if (slotInPage > 10)
             {
                 x = -370;
-                zz = 1;
+                slotInPage = 1;
             }
             var formLevel = (GameObject) Instantiate(Resources.Load("LevelArt"));
             formLevel.transform.parent = Levels.transform;
@@ -62,9 +62,9 @@ public class formSelectLevel : MonoBehaviour
 
     private void UpdateButtons()
     {
-        foreach (var o in Buttons)
+        foreach (var button in Buttons)
         {
-            var level = o.GetComponent<LevelArt>();
+            var level = button.GetComponent<LevelArt>();
             // Only buttons in [ActiveLevel, ActiveLevel + 10) stay visible, e.g. 11 to 20.
             level.gameObject.SetActive((level.Level >= ActiveLevel) && (level.Level < ActiveLevel + 10));
         }
