@@ -106,13 +106,13 @@ public class UsePowerUp : MonoBehaviour
         // crossing token being added twice.
         for (var i = 0; i <= Board.board.Info.TotalColunas - 1; i++)
         {
-            var _token = Board.board.Tabs[i, Board.board.TokenEmFoco.Anexasdoem.Linha].Token;
+            var _token = Board.board.Tabs[i, Board.board.TokenEmFoco.AnexadoEm.Linha].Token;
             if ((_token != null) && !TokenWillDie.Contains(_token))
                 TokenWillDie.Add(_token);
         }
         for (var j = 0; j <= Board.board.Info.TotalLinhas - 1; j++)
         {
-            var _token = Board.board.Tabs[Board.board.TokenEmFoco.Anexasdoem.Coluna, j].Token;
+            var _token = Board.board.Tabs[Board.board.TokenEmFoco.AnexadoEm.Coluna, j].Token;
             if ((_token != null) && !TokenWillDie.Contains(_token))
                 TokenWillDie.Add(_token);
         }
@@ -123,7 +123,7 @@ public class UsePowerUp : MonoBehaviour
                 PathologicalGames.PoolManager.Pools["BoardItems"]
                     .Spawn("prefab_dragonfire", transform.position,
                         Quaternion.identity);
-            fire.GetComponent<Power_Dragon>().SetToken(transform.position, token.Anexasdoem, true);
+            fire.GetComponent<Power_Dragon>().SetToken(transform.position, token.AnexadoEm, true);
         }
         // The button was deactivated above, which stops this coroutine at its yield, so it goes
         // back to its place first.

@@ -285,9 +285,9 @@ public class BoardTests
 			Shuffle.instance.ShuffleTime = 69.9f;
 			run.Do("wait 0.2");
 			Token[] before = Token.TokenList.ToArray();
-			BoardTab[] tabs = before.Select(t => t.Anexasdoem).ToArray();
+			BoardTab[] tabs = before.Select(t => t.AnexadoEm).ToArray();
 			Assert.Contains("sfx-shuffle-used", run.Do("click btShuffle", "wait 1"));
-			Assert.True(Enumerable.Range(0, before.Length).Count(i => before[i].Anexasdoem != tabs[i]) >= 48);
+			Assert.True(Enumerable.Range(0, before.Length).Count(i => before[i].AnexadoEm != tabs[i]) >= 48);
 			Assert.True(Shuffle.instance.ShuffleTime < 2);
 		}
 	}

@@ -36,7 +36,7 @@ namespace Match3Board
         public string _Background;
 
         private Token _tokenSelecionado;
-        public Transform cachedTrasnform;
+        public Transform cachedTransform;
 
         [SerializeField]
         private Match3Board.MatchMode _matchMode = Match3Board.MatchMode.mmToChoose;
@@ -98,7 +98,7 @@ namespace Match3Board
             AvailableTokens = new List<string>();
             Statistics = new BoardStatistics();
             Rotating = RotatingStatus.NoRotate;
-            cachedTrasnform = transform;
+            cachedTransform = transform;
             // The mode is reset here, so a serialized value is always replaced on Awake.
             _matchMode = Match3Board.MatchMode.mmToChoose;
         }
@@ -996,9 +996,9 @@ namespace Match3Board
                         // Each check asks whether the neighbour in one direction can be moved, and
                         // whether tok would line up with two cells past it or beside it. The arrow
                         // shows the direction to swap.
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 2, tok.Anexasdoem.Linha),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 3, tok.Anexasdoem.Linha)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 2, tok.AnexadoEm.Linha),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 3, tok.AnexadoEm.Linha)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tok.transform.position);
@@ -1006,9 +1006,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha + 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha + 2)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha + 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha + 2)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tok.transform.position);
@@ -1016,9 +1016,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha - 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha + 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha - 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha + 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Right, tok.transform.position);
@@ -1026,9 +1026,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 2, tok.Anexasdoem.Linha),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 3, tok.Anexasdoem.Linha)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 2, tok.AnexadoEm.Linha),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 3, tok.AnexadoEm.Linha)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tok.transform.position);
@@ -1036,9 +1036,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha + 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha + 2)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha + 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha + 2)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tok.transform.position);
@@ -1046,9 +1046,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha - 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha + 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha - 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha + 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Left, tok.transform.position);
@@ -1056,9 +1056,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha - 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha - 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 2, tok.Anexasdoem.Linha - 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha - 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha - 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 2, tok.AnexadoEm.Linha - 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tok.transform.position);
@@ -1066,9 +1066,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha - 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha - 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha - 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha - 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha - 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha - 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tok.transform.position);
@@ -1076,9 +1076,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha - 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha - 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 2, tok.Anexasdoem.Linha - 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha - 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha - 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 2, tok.AnexadoEm.Linha - 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Up, tok.transform.position);
@@ -1086,9 +1086,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha + 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha + 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 2, tok.Anexasdoem.Linha + 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha + 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha + 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 2, tok.AnexadoEm.Linha + 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tok.transform.position);
@@ -1096,9 +1096,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha + 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha + 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna + 1, tok.Anexasdoem.Linha + 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha + 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha + 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna + 1, tok.AnexadoEm.Linha + 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tok.transform.position);
@@ -1106,9 +1106,9 @@ namespace Match3Board
                             return true;
                         }
 
-                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna, tok.Anexasdoem.Linha + 1)) &&
-                             tok.CombinaCom(BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 1, tok.Anexasdoem.Linha + 1),
-                                BoardTokenInColunaLinha(tok.Anexasdoem.Coluna - 2, tok.Anexasdoem.Linha + 1)) )
+                        if ( TemAlgoLivraParaMover(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna, tok.AnexadoEm.Linha + 1)) &&
+                             tok.CombinaCom(BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 1, tok.AnexadoEm.Linha + 1),
+                                BoardTokenInColunaLinha(tok.AnexadoEm.Coluna - 2, tok.AnexadoEm.Linha + 1)) )
                         {
                             if ( !OnlyCheck )
                                 LevelInterface.instance.HintArrow.Show(HintArrowDirection.Down, tok.transform.position);
@@ -1136,7 +1136,7 @@ namespace Match3Board
                             {
                                 foreach ( Token alvo in TokensSelecionados1 )
                                 {
-                                    alvo.Anexasdoem.GlowAndTreme();
+                                    alvo.AnexadoEm.GlowAndTreme();
                                 }
                             }
                             TokensSelecionados1.Clear();

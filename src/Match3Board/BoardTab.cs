@@ -54,7 +54,7 @@ namespace Match3Board
 
         public tk2dSprite border2Sprite;
 
-        public Transform cachedTrasnform;
+        public Transform cachedTransform;
 
         public int GoldTile;
         public int Coluna;
@@ -289,7 +289,7 @@ namespace Match3Board
         private void Awake()
         {
             border1Sprite = gameObject.GetComponent<tk2dSprite>();
-            cachedTrasnform = transform;
+            cachedTransform = transform;
         }
 
         private void Start()

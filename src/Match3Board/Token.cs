@@ -14,25 +14,25 @@ namespace Match3Board {
 
 		[SerializeField] public List<Token> CombinandoCom;
 		private List<Token> CombinandoComColuna, CombinandoComLinha;
-		public BoardTab Anexasdoem {
+		public BoardTab AnexadoEm {
 			get {
-				return _anexasdoem; 
+				return _anexadoem; 
 			} 
 			// The setter keeps the tab link two-way. It clears the old tab's Token only when the
-			// tab really changes. It also stores the old tab in _lastanexasdoem, which OnDespawned
+			// tab really changes. It also stores the old tab in _lastanexadoem, which OnDespawned
 			// reads after the link is already null.
 			set {
 				//guardo onde tava antes
-				_lastanexasdoem = _anexasdoem;
+				_lastanexadoem = _anexadoem;
 				//se ja ta em algum lugar, desanexo
-				if(_anexasdoem != null && _anexasdoem != value) {
-					_anexasdoem.Token = null;
+				if(_anexadoem != null && _anexadoem != value) {
+					_anexadoem.Token = null;
 				}
 				//reatribuo
-				_anexasdoem = value;
+				_anexadoem = value;
 				//se for nulo, ta sendo destruido, nao atribui
-				if(_anexasdoem != null) {
-					_anexasdoem.Token = this;
+				if(_anexadoem != null) {
+					_anexadoem.Token = this;
 					// The piece is treated as moving for five playing frames after every attach.
 					// Update only counts this down while the board is playing, and PodeFocar and
 					// PodeCair stay false until it reaches zero.
@@ -103,7 +103,7 @@ namespace Match3Board {
 		private TokenSelecionadoEffect _TokenSelecionadoEffect;
 		private bool _blocked;
 
-		[SerializeField] private BoardTab _anexasdoem, _lastanexasdoem = null;
+		[SerializeField] private BoardTab _anexadoem, _lastanexadoem = null;
 
 		public static List<Token> TokenList = new List<Token>();
 		public static Token TokenFocoPoder = null;
@@ -129,17 +129,17 @@ namespace Match3Board {
 		void ExplodeBomb(){
 			if (Morrendo == false) {
 				var tabs = new List<BoardTab>();
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna-1,Anexasdoem.Linha));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna-2,Anexasdoem.Linha));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna+1,Anexasdoem.Linha));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna+2,Anexasdoem.Linha));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna,Anexasdoem.Linha-1));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna,Anexasdoem.Linha-2));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna,Anexasdoem.Linha+1));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna,Anexasdoem.Linha+2));
-				tabs.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna,Anexasdoem.Linha));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna-1,AnexadoEm.Linha));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna-2,AnexadoEm.Linha));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna+1,AnexadoEm.Linha));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna+2,AnexadoEm.Linha));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna,AnexadoEm.Linha-1));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna,AnexadoEm.Linha-2));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna,AnexadoEm.Linha+1));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna,AnexadoEm.Linha+2));
+				tabs.Add(Board.board.BoardTabinColunaLinha(AnexadoEm.Coluna,AnexadoEm.Linha));
 
-				Anexasdoem.FallBlockedTickCount = 1f;
+				AnexadoEm.FallBlockedTickCount = 1f;
 
 				foreach(var tab in tabs) {
 					if(tab != null && tab.Visible) {
@@ -159,7 +159,7 @@ namespace Match3Board {
 				// The type is reset to Token before the bomb's own tab explodes, so the piece no
 				// longer counts as a bomb during that explosion.
 				Info.TipoToken = TipoToken.Token;
-				Anexasdoem.ExplodeWithBomb();
+				AnexadoEm.ExplodeWithBomb();
 
 				SoundManager.PlaySFX("sfx-bomb-explode");
 
@@ -217,12 +217,12 @@ namespace Match3Board {
 
 			switch(SpawnAoMorrer) {
 				case "bomb":
-					// Despawn has already nulled Anexasdoem, so the new bomb is placed on the last
-					// tab held, taken from _lastanexasdoem.
-					Board.board.Tabs[_lastanexasdoem.Coluna,_lastanexasdoem.Linha].SpawnToken(true, TipoToken.Bomb);
+					// Despawn has already nulled AnexadoEm, so the new bomb is placed on the last
+					// tab held, taken from _lastanexadoem.
+					Board.board.Tabs[_lastanexadoem.Coluna,_lastanexadoem.Linha].SpawnToken(true, TipoToken.Bomb);
 					break;
 			}
-			Anexasdoem = null;
+			AnexadoEm = null;
 			CombinandoCom.Clear();
 			CombinandoComColuna.Clear();
 			CombinandoComLinha.Clear();
@@ -248,7 +248,7 @@ namespace Match3Board {
 
 			var onFloorTiles = new List<Token>();
 			foreach(var t in candidates) {
-				if(t.Anexasdoem.Wood || t.Anexasdoem.MetalTile>0 || t.Anexasdoem.GoldTile>0) {
+				if(t.AnexadoEm.Wood || t.AnexadoEm.MetalTile>0 || t.AnexadoEm.GoldTile>0) {
 					onFloorTiles.Add(t);
 				}
 			}
@@ -395,19 +395,19 @@ namespace Match3Board {
 				// The arrow sits on the previous piece, 25 units toward the new one, and is turned
 				// to point at it.
 				ultimoToken.arrowSprite.gameObject.SetActive(true);
-				if (ultimoToken.Anexasdoem.Coluna == Anexasdoem.Coluna-1) {
+				if (ultimoToken.AnexadoEm.Coluna == AnexadoEm.Coluna-1) {
 					ultimoToken.arrowSprite.transform.localEulerAngles = new Vector3(0,0,0);
 					ultimoToken.arrowSprite.transform.localPosition = new Vector3(25,0,0);
 				}
-				if (ultimoToken.Anexasdoem.Coluna == Anexasdoem.Coluna+1) {
+				if (ultimoToken.AnexadoEm.Coluna == AnexadoEm.Coluna+1) {
 					ultimoToken.arrowSprite.transform.localEulerAngles = new Vector3(0,0,180);
 					ultimoToken.arrowSprite.transform.localPosition = new Vector3(-25,0,0);
 				}
-				if (ultimoToken.Anexasdoem.Linha == Anexasdoem.Linha-1) {
+				if (ultimoToken.AnexadoEm.Linha == AnexadoEm.Linha-1) {
 					ultimoToken.arrowSprite.transform.localEulerAngles = new Vector3(0,0,270);
 					ultimoToken.arrowSprite.transform.localPosition = new Vector3(0,-25,0);
 				}
-				if (ultimoToken.Anexasdoem.Linha == Anexasdoem.Linha+1) {
+				if (ultimoToken.AnexadoEm.Linha == AnexadoEm.Linha+1) {
 					ultimoToken.arrowSprite.transform.localEulerAngles = new Vector3(0,0,90);
 					ultimoToken.arrowSprite.transform.localPosition = new Vector3(0,25,0);
 				}
@@ -443,22 +443,22 @@ namespace Match3Board {
 			
 			_TokenSelecionados.Add (this);
 
-			var vizinho = Board.board.BoardTokenInColunaLinha (Anexasdoem.Coluna - 1, Anexasdoem.Linha);
+			var vizinho = Board.board.BoardTokenInColunaLinha (AnexadoEm.Coluna - 1, AnexadoEm.Linha);
 			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
 				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna+1, Anexasdoem.Linha);
+			vizinho = Board.board.BoardTokenInColunaLinha(AnexadoEm.Coluna+1, AnexadoEm.Linha);
 			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
 				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha-1);
+			vizinho = Board.board.BoardTokenInColunaLinha(AnexadoEm.Coluna, AnexadoEm.Linha-1);
 			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
 				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 
 
-			vizinho = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha+1);
+			vizinho = Board.board.BoardTokenInColunaLinha(AnexadoEm.Coluna, AnexadoEm.Linha+1);
 			if (vizinho != null && vizinho.PodeCombinar() && !DOTween.IsTweening(vizinho.transform) && vizinho.spriteId == spriteId)
 				vizinho.SelecionaVizinhos (ref _TokenSelecionados);
 		}
@@ -473,12 +473,12 @@ namespace Match3Board {
 			trocaCom.FazendoSwapCom = this;
 			trocaCom.TempoParado = -1f;
 			TempoParado = -1f;
-			var a = trocaCom.Anexasdoem;
-			var b = Anexasdoem;
-			trocaCom.Anexasdoem = null;
-			Anexasdoem = null;
-			Anexasdoem = a;
-			trocaCom.Anexasdoem = b;
+			var a = trocaCom.AnexadoEm;
+			var b = AnexadoEm;
+			trocaCom.AnexadoEm = null;
+			AnexadoEm = null;
+			AnexadoEm = a;
+			trocaCom.AnexadoEm = b;
 
 			// Swapping back takes away the move that the failed swap counted.
 			if (!Voltando) {
@@ -540,19 +540,19 @@ namespace Match3Board {
 		private bool EstaDoLadinho(Token tokenSelecionado) {
 			if (tokenSelecionado == null)
 				return false;
-			BoardTab teste = tokenSelecionado.Anexasdoem;
+			BoardTab teste = tokenSelecionado.AnexadoEm;
 			
 			if (teste != null) {
-				if (teste.Coluna == Anexasdoem.Coluna && teste.Linha == Anexasdoem.Linha-1) {
+				if (teste.Coluna == AnexadoEm.Coluna && teste.Linha == AnexadoEm.Linha-1) {
 					return true;
 				}
-				if (teste.Coluna == Anexasdoem.Coluna-1 && teste.Linha == Anexasdoem.Linha) {
+				if (teste.Coluna == AnexadoEm.Coluna-1 && teste.Linha == AnexadoEm.Linha) {
 					return true;
 				}
-				if (teste.Coluna == Anexasdoem.Coluna && teste.Linha == Anexasdoem.Linha+1) {
+				if (teste.Coluna == AnexadoEm.Coluna && teste.Linha == AnexadoEm.Linha+1) {
 					return true;
 				}
-				if (teste.Coluna == Anexasdoem.Coluna+1 && teste.Linha == Anexasdoem.Linha) {
+				if (teste.Coluna == AnexadoEm.Coluna+1 && teste.Linha == AnexadoEm.Linha) {
 					return true;
 				}	
 			}
@@ -575,8 +575,8 @@ namespace Match3Board {
 			CombinandoComLinha.Clear ();
 
 			BoardTab boardTab;
-			for (int i = Anexasdoem.Coluna-1; i > 0; i--) {
-				boardTab = Board.board.Tabs[i, Anexasdoem.Linha];
+			for (int i = AnexadoEm.Coluna-1; i > 0; i--) {
+				boardTab = Board.board.Tabs[i, AnexadoEm.Linha];
 				if (boardTab.TemAlgo(false) && boardTab.Token.PodeCombinar() && boardTab.Token.spriteId == spriteId) {					
 					CombinandoComColuna.Add(boardTab.Token);
 					if (boardTab.Token.Aparecendo) {
@@ -586,8 +586,8 @@ namespace Match3Board {
 					break;
 				}
 			}
-			for (int i = Anexasdoem.Coluna+1; i < (Board.board.Info.TotalColunas-1); i++) {
-				boardTab = Board.board.Tabs[i, Anexasdoem.Linha];
+			for (int i = AnexadoEm.Coluna+1; i < (Board.board.Info.TotalColunas-1); i++) {
+				boardTab = Board.board.Tabs[i, AnexadoEm.Linha];
 				if (boardTab.TemAlgo(false) && boardTab.Token.PodeCombinar() && boardTab.Token.spriteId == spriteId) {					
 					CombinandoComColuna.Add(boardTab.Token);
 					if (boardTab.Token.Aparecendo) {
@@ -602,8 +602,8 @@ namespace Match3Board {
 				CombinandoComColuna.Clear();
 			}
 
-			for (int i = Anexasdoem.Linha-1; i > 0; i--) {
-				boardTab = Board.board.Tabs[Anexasdoem.Coluna, i];
+			for (int i = AnexadoEm.Linha-1; i > 0; i--) {
+				boardTab = Board.board.Tabs[AnexadoEm.Coluna, i];
 				if (boardTab.TemAlgo(false) && boardTab.Token.PodeCombinar() && boardTab.Token.spriteId == spriteId) {					
 					CombinandoComLinha.Add(boardTab.Token);
 					if (boardTab.Token.Aparecendo) {
@@ -613,8 +613,8 @@ namespace Match3Board {
 					break;
 				}
 			}
-			for (int i = Anexasdoem.Linha+1; i < (Board.board.Info.TotalLinhas-1); i++) {
-				boardTab = Board.board.Tabs[Anexasdoem.Coluna, i];
+			for (int i = AnexadoEm.Linha+1; i < (Board.board.Info.TotalLinhas-1); i++) {
+				boardTab = Board.board.Tabs[AnexadoEm.Coluna, i];
 				if (boardTab.TemAlgo(false) && boardTab.Token.PodeCombinar() && boardTab.Token.spriteId == spriteId) {					
 					CombinandoComLinha.Add(boardTab.Token);
 					if (boardTab.Token.Aparecendo) {
@@ -667,7 +667,7 @@ namespace Match3Board {
 			JaQuebrouCoisasEmbaixo = false;
 			// The highlight is on only while the piece is attached and is the selected piece, one
 			// of the two touched pieces, or in one of the two chain selections.
-			_TokenSelecionadoEffect.enabled = Anexasdoem != null && (Board.board.TokenSelecionado == this || Board.board.TokenTouch1 == this || Board.board.TokenTouch2 == this || Board.board.TokensSelecionados1.Contains(this) || Board.board.TokensSelecionados2.Contains(this));
+			_TokenSelecionadoEffect.enabled = AnexadoEm != null && (Board.board.TokenSelecionado == this || Board.board.TokenTouch1 == this || Board.board.TokenTouch2 == this || Board.board.TokensSelecionados1.Contains(this) || Board.board.TokensSelecionados2.Contains(this));
 
 			if (Board.board.MatchMode == MatchMode.mmChain) {
 				arrowSprite.gameObject.SetActive (Board.board.TokensSelecionados1.Contains (this) && Board.board.TokensSelecionados1 [Board.board.TokensSelecionados1.Count - 1] != this || Board.board.TokensSelecionados2.Contains (this) && Board.board.TokensSelecionados2 [Board.board.TokensSelecionados2.Count - 1] != this);
@@ -675,7 +675,7 @@ namespace Match3Board {
 
 			// The piece is turned against the board's rotation, plus its own Rotation, so its
 			// sprite stays upright while the board rotates.
-			Vector3 angles = -new Vector3(Board.board.cachedTrasnform.localEulerAngles.x,Board.board.cachedTrasnform.localEulerAngles.y,Board.board.cachedTrasnform.localEulerAngles.z+Rotation);
+			Vector3 angles = -new Vector3(Board.board.cachedTransform.localEulerAngles.x,Board.board.cachedTransform.localEulerAngles.y,Board.board.cachedTransform.localEulerAngles.z+Rotation);
 			if (_transform.localEulerAngles != angles) _transform.localEulerAngles = angles;
 
 			if (TokenFocoPoder == this && TweenTickCount <= 0)
@@ -693,10 +693,10 @@ namespace Match3Board {
 				}
 			}
 
-			if (Anexasdoem != null) {
+			if (AnexadoEm != null) {
 
-				if (tokenSprite.color.a != Anexasdoem.TabSprite.color.a * Alpha) {
-					tokenSprite.color = new Color(tokenSprite.color.r, tokenSprite.color.g, tokenSprite.color.b, Anexasdoem.TabSprite.color.a * Alpha);
+				if (tokenSprite.color.a != AnexadoEm.TabSprite.color.a * Alpha) {
+					tokenSprite.color = new Color(tokenSprite.color.r, tokenSprite.color.g, tokenSprite.color.b, AnexadoEm.TabSprite.color.a * Alpha);
 					PresoSprite.color = tokenSprite.color;
 				}
 			}
@@ -750,21 +750,21 @@ namespace Match3Board {
 					
 				}
 			}
-			if (_anexasdoem != null && Board.board.Rotating == RotatingStatus.NoRotate && Blocked == false && FazendoShuffleCom == null) {
+			if (_anexadoem != null && Board.board.Rotating == RotatingStatus.NoRotate && Blocked == false && FazendoShuffleCom == null) {
 				// The piece slides toward its tab's x position and snaps to it on overshoot, so it
 				// can never pass the tab.
-				if (_transform.position.x != Anexasdoem.cachedTrasnform.position.x) {
-					if (_transform.position.x < Anexasdoem.cachedTrasnform.position.x) {
+				if (_transform.position.x != AnexadoEm.cachedTransform.position.x) {
+					if (_transform.position.x < AnexadoEm.cachedTransform.position.x) {
 						_transform.Translate(Time.deltaTime * Board.board.Configuration.QuedaSpeed, 0f, 0f);
 						Board.board.ParadoTickCount = 0f;
-						if (_transform.position.x > Anexasdoem.cachedTrasnform.position.x) {
-							_transform.position = new Vector3(Anexasdoem.cachedTrasnform.position.x, _transform.position.y, _transform.position.z);
+						if (_transform.position.x > AnexadoEm.cachedTransform.position.x) {
+							_transform.position = new Vector3(AnexadoEm.cachedTransform.position.x, _transform.position.y, _transform.position.z);
 						}
 					} else {
 						_transform.Translate(-Time.deltaTime * Board.board.Configuration.QuedaSpeed, 0f, 0f);
 						Board.board.ParadoTickCount = 0f;
-						if (_transform.position.x < Anexasdoem.cachedTrasnform.position.x) {
-							_transform.position = new Vector3(Anexasdoem.cachedTrasnform.position.x, _transform.position.y, _transform.position.z);
+						if (_transform.position.x < AnexadoEm.cachedTransform.position.x) {
+							_transform.position = new Vector3(AnexadoEm.cachedTransform.position.x, _transform.position.y, _transform.position.z);
 						}
 					}
 					EmMovimento = 1;
@@ -773,12 +773,12 @@ namespace Match3Board {
 				}
 
 				if (Quicando == false) {
-					if (_transform.position.y != Anexasdoem.cachedTrasnform.position.y) {
-						if (_transform.position.y > Anexasdoem.cachedTrasnform.position.y) {
+					if (_transform.position.y != AnexadoEm.cachedTransform.position.y) {
+						if (_transform.position.y > AnexadoEm.cachedTransform.position.y) {
 							_transform.Translate(0f, -Time.deltaTime * Board.board.Configuration.QuedaSpeed, 0f);
-							if (_transform.position.y < Anexasdoem.cachedTrasnform.position.y) {
+							if (_transform.position.y < AnexadoEm.cachedTransform.position.y) {
 								Board.board.ParadoTickCount = 0f;
-								_transform.position = new Vector3(_transform.position.x, Anexasdoem.cachedTrasnform.position.y, _transform.position.z);
+								_transform.position = new Vector3(_transform.position.x, AnexadoEm.cachedTransform.position.y, _transform.position.z);
 								if (Caindo) {
 									// The bounce check is queued only when the piece arrived by
 									// falling from Derruba.
@@ -793,9 +793,9 @@ namespace Match3Board {
 							// A piece below its tab rises at a fixed 300 units per second. It is
 							// held at 30 units above the tab until the next frame moves it down.
 							_transform.Translate(0, Time.deltaTime * 300f, 0);
-							if (_transform.position.y > Anexasdoem.cachedTrasnform.position.y + 30f) {
+							if (_transform.position.y > AnexadoEm.cachedTransform.position.y + 30f) {
 
-								_transform.position = new Vector3(_transform.position.x, Anexasdoem.cachedTrasnform.position.y + 30f, _transform.position.z);
+								_transform.position = new Vector3(_transform.position.x, AnexadoEm.cachedTransform.position.y + 30f, _transform.position.z);
 							}
 						}
 
@@ -822,13 +822,13 @@ namespace Match3Board {
 			ShinePos = -1f;
 			Board.board.HintTickCount = 0f;
 
-            if (Info.TipoToken == TipoToken.Token && !JaQuebrouCoisasEmbaixo && Anexasdoem != null) {
-                if (Anexasdoem.Wood) {
-                    Anexasdoem.KillWood();
-                } else if (Anexasdoem.MetalTile > 0) {
-                    Anexasdoem.KillMetalTile();
-                } else if (Anexasdoem.GoldTile > 0) {
-                    Anexasdoem.KillGoldTile();
+            if (Info.TipoToken == TipoToken.Token && !JaQuebrouCoisasEmbaixo && AnexadoEm != null) {
+                if (AnexadoEm.Wood) {
+                    AnexadoEm.KillWood();
+                } else if (AnexadoEm.MetalTile > 0) {
+                    AnexadoEm.KillMetalTile();
+                } else if (AnexadoEm.GoldTile > 0) {
+                    AnexadoEm.KillGoldTile();
                 }
 				JaQuebrouCoisasEmbaixo = true;
 			}
@@ -836,12 +836,12 @@ namespace Match3Board {
 			//efeito quebradinho
 			if(CriaPowerUp) {
 				var boardItems = PoolManager.Pools["BoardItems"];
-				var poeira = boardItems.Spawn("TokenMatchEffect", Anexasdoem.transform.position, Quaternion.identity);
+				var poeira = boardItems.Spawn("TokenMatchEffect", AnexadoEm.transform.position, Quaternion.identity);
 				poeira.GetComponent<Renderer> ().sortingOrder = 4;
 
 				var destino = PowerUp.getDestino (gameObject.GetComponent<tk2dSprite> ().CurrentSprite.name);
 				if (destino != null && destino.Unlocked && !destino.ReadForUse) {
-					var posicao = Board.board.BoardCamera.WorldToScreenPoint (Anexasdoem.transform.position);
+					var posicao = Board.board.BoardCamera.WorldToScreenPoint (AnexadoEm.transform.position);
 					posicao = LevelInterface.instance.CameraInterface.GetComponent<Camera> ().ScreenToWorldPoint (posicao);
 					var token = boardItems.Spawn ("TokenMatchFillPower", posicao, Quaternion.identity);
 					token.GetComponent<TokenMatchFillPower> ().SetDestino (destino);
@@ -851,7 +851,7 @@ namespace Match3Board {
 
 			//quebrar as de embaixo e de cima tb!!!
 			if (Info.TipoToken == TipoToken.Token && QuebraLaterais) {
-				var vizinhos = new List<BoardTab> { Anexasdoem.Left, Anexasdoem.Right, Anexasdoem.Top, Anexasdoem.Down };
+				var vizinhos = new List<BoardTab> { AnexadoEm.Left, AnexadoEm.Right, AnexadoEm.Top, AnexadoEm.Down };
 
 				foreach (var tabLado in vizinhos) {
 					if(tabLado != null)
@@ -864,7 +864,7 @@ namespace Match3Board {
 			// Both the tween callback and the fade-out in Update can call this. The IsSpawned
 			// check keeps the piece from going back to the pool twice.
 			if(PoolManager.Pools["BoardItems"].IsSpawned(transform)) {
-                Anexasdoem = null;
+                AnexadoEm = null;
                 SoundManager.PlayCappedSFX("sfx-match-token1", "sfx-match-token1", float.MaxValue, float.MaxValue);
                 PoolManager.Pools["BoardItems"].Despawn(transform);
             }
@@ -872,10 +872,10 @@ namespace Match3Board {
 		
 		public void Init(BoardTab _startat, bool FadeIn, TipoToken _tipo) {
 			Info.Configure(_tipo);
-			Anexasdoem = _startat;
+			AnexadoEm = _startat;
 
 			// The piece is placed 10 units in front of its tab.
-			transform.position = new Vector3(Anexasdoem.transform.position.x, Anexasdoem.transform.position.y, Anexasdoem.transform.position.z - 10f);
+			transform.position = new Vector3(AnexadoEm.transform.position.x, AnexadoEm.transform.position.y, AnexadoEm.transform.position.z - 10f);
 			TrocaTipo(Info.TokenSprite);
 			Alpha = 0f;
 			gameObject.transform.parent = Board.board.transform;
@@ -909,8 +909,8 @@ namespace Match3Board {
 		}
 		
 		public void Desanexa() {
-			Anexasdoem.Token = null;
-			Anexasdoem = null;
+			AnexadoEm.Token = null;
+			AnexadoEm = null;
 		}
 
 		/// <summary>
@@ -1047,19 +1047,19 @@ namespace Match3Board {
 		private bool CheckPreso() {
 			if (PresoPattern != string.Empty) {
 				if (PresoPattern == "ice1") {
-					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_icebreak", Anexasdoem.PositionCameraInterface(), Quaternion.identity);
+					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_icebreak", AnexadoEm.PositionCameraInterface(), Quaternion.identity);
 					SoundManager.PlaySFX("sfx-breaking-ice-tile");
 					ScoreEffect.Spawn(Main.main.ScorePorToken * 10, transform.position);
 					Board.board.Objectives.Ice.Value++;
 					PresoPattern = string.Empty;
 				}
 				if (PresoPattern == "chain1") {
-					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_chainbreak", Anexasdoem.PositionCameraInterface(), Quaternion.identity);
+					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_chainbreak", AnexadoEm.PositionCameraInterface(), Quaternion.identity);
 					PresoPattern = "chain2";
 					SoundManager.PlaySFX("sfx-breaking-chain-tile");
 					ScoreEffect.Spawn(Main.main.ScorePorToken * 5, transform.position);
 				} else if (PresoPattern == "chain2") {
-					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_chainbreak", Anexasdoem.PositionCameraInterface(), Quaternion.identity);
+					PathologicalGames.PoolManager.Pools["BoardItems"].Spawn("prefab_chainbreak", AnexadoEm.PositionCameraInterface(), Quaternion.identity);
 					PresoPattern = string.Empty;
 					SoundManager.PlaySFX("sfx-breaking-chain-tile");
 					ScoreEffect.Spawn(Main.main.ScorePorToken * 5, transform.position);
@@ -1112,13 +1112,13 @@ namespace Match3Board {
 
 		public void MovePara(int coluna, int linha) {
 			
-			Anexasdoem = Board.board.Tabs[coluna, linha];
+			AnexadoEm = Board.board.Tabs[coluna, linha];
 			Board.board.Tabs[coluna, linha].Token = this;
-			transform.position = new Vector3(Anexasdoem.transform.position.x,Anexasdoem.transform.position.y,Anexasdoem.transform.position.z);
+			transform.position = new Vector3(AnexadoEm.transform.position.x,AnexadoEm.transform.position.y,AnexadoEm.transform.position.z);
 		}
 
 		public void Derruba(int Col, int Row) {
-			Anexasdoem = Board.board.Tabs[Col,Row];
+			AnexadoEm = Board.board.Tabs[Col,Row];
 			Board.board.Tabs[Col,Row].Token = this;
 			Board.board.ParadoTickCount = 0f;
 			// The bounce check is reset and Caindo is set, so landing in Update can queue a
@@ -1151,16 +1151,16 @@ namespace Match3Board {
 		
 		public void TrocaPosicaoCom(Token _token)
 		{
-			BoardTab a = Anexasdoem;
-			BoardTab b = _token.Anexasdoem;
+			BoardTab a = AnexadoEm;
+			BoardTab b = _token.AnexadoEm;
 			
 			// Both pieces are detached before reattaching. This stops either setter from clearing
 			// the tab that the other piece has just taken.
 			Desanexa ();
 			FazendoShuffleCom.Desanexa ();
 			
-			Anexasdoem = b;
-			_token.Anexasdoem = a;
+			AnexadoEm = b;
+			_token.AnexadoEm = a;
 		}
 
 		public bool CombinaCom(params Token[] boardTokens)
@@ -1182,7 +1182,7 @@ namespace Match3Board {
 		}
 
 		public void FinishBombExplosion() {
-			if (Anexasdoem && !Anexasdoem.QuebraSeTiverAlgo() && !CheckPreso()) {
+			if (AnexadoEm && !AnexadoEm.QuebraSeTiverAlgo() && !CheckPreso()) {
 				Mata();
 			}
 		}
