@@ -8,7 +8,7 @@ namespace I2.Loc
 {
 	public static class LocalizationReader
 	{
-		/// <summary>Returns the whole text of the file (src/file.cs passes it on to Import_CSV).</summary>
+		/// <summary>Returns the whole text of the file (src/MainConfig.cs passes it on to Import_CSV).</summary>
 		public static string ReadCSVfile(string path, Encoding encoding)
 		{
 			return File.ReadAllText(path, encoding);
