@@ -100,8 +100,7 @@ public class SoundManager : MonoBehaviour
 
 	static void Record(string call, string clipName, bool looping, float delay)
 	{
-		string name = clipName ?? "(none)";
-		string line = "[Sound] " + call + " " + name;
+		string line = "[Sound] " + call + " " + (clipName ?? "(none)");
 		if (looping)
 			line += " looping";
 		if (delay > 0f)

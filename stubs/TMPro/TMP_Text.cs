@@ -79,7 +79,7 @@ namespace TMPro
 
         private static string RoundedText(float value, int decimals)
         {
-            double rounded = Math.Round((double)value, decimals, MidpointRounding.AwayFromZero);
+            double rounded = Math.Round(value, decimals, MidpointRounding.AwayFromZero);
             return rounded.ToString("F" + decimals, CultureInfo.InvariantCulture);
         }
     }

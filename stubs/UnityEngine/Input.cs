@@ -27,9 +27,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-		public static bool GetKey(string name) { return GetKey(KeyName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyName(name)); }
-		static KeyCode KeyName(string name)
+		public static bool GetKey(string name) { return GetKey(KeyCodeOf(name)); }
+		public static bool GetKeyDown(string name) { return GetKeyDown(KeyCodeOf(name)); }
+		static KeyCode KeyCodeOf(string name)
 		{
 			KeyCode k;
 			return System.Enum.TryParse(name.Replace(" ", ""), true, out k) ? k : KeyCode.None;

@@ -69,8 +69,7 @@ namespace UnityEngine
 		public static void FromJsonOverwrite(string json, object target)
 		{
 			if (string.IsNullOrEmpty(json)) return;
-			JObject o = JObject.Parse(json);
-			Read(o, target);
+			Read(JObject.Parse(json), target);
 		}
 
 		static IEnumerable<FieldInfo> Fields(Type t)
@@ -173,7 +172,7 @@ namespace UnityEngine
 			object target = current ?? Create(t);
 			if (tok is JObject && target != null)
 			{
-				if (t.IsValueType) { object boxed = target; Read((JObject)tok, boxed); return boxed; }
+				if (t.IsValueType) { Read((JObject)tok, target); return target; }
 				Read((JObject)tok, target);
 			}
 			return target;

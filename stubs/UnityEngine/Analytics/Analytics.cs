@@ -11,8 +11,7 @@ namespace UnityEngine.Analytics
 		{
 			string data = eventData == null ? string.Empty
 				: " {" + string.Join(", ", eventData.Select(pair => pair.Key + "=" + pair.Value)) + "}";
-			string line = customEventName + data;
-			Engine.Log("[Analytics] " + line);
+			Engine.Log("[Analytics] " + customEventName + data);
 		}
 	}
 }
