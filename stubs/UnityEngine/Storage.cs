@@ -172,7 +172,6 @@ namespace UnityEngine
 			object target = current ?? Create(t);
 			if (tok is JObject && target != null)
 			{
-				if (t.IsValueType) { Read((JObject)tok, target); return target; }
 				Read((JObject)tok, target);
 			}
 			return target;
